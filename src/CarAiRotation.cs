@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class CarAiRotation : MonoBehaviour {
+
+	public bool ExitTurn;
+	public bool OppositeSetup;
+	public void Start()
+	{
+		if (OppositeSetup) {
+			transform.eulerAngles = new Vector3 (transform.eulerAngles.x, transform.eulerAngles.y - 180, transform.eulerAngles.z);
+		}
+	}
+	public void OnTriggerEnter(Collider Other)
+	{
+		
+		if (Other.tag == "Car") {
+
+			if (ExitTurn) {
+				if (transform.parent.transform.name == "LEFTTURNS") {
+					float LeftRotation = transform.parent.parent.transform.gameObject.transform.eulerAngles.y;
+					Other.transform.eulerAngles = new Vector3 (Other.transform.eulerAngles.x, (LeftRotation-180), Other.transform.eulerAngles.z);
+					Other.transform.position = new Vector3 (transform.position.x , Other.transform.position.y, transform.position.z);
+				}
+				if (transform.parent.transform.name == "RIGHTTURN") {
+					Other.transform.eulerAngles = transform.parent.parent.transform.FindChild ("NextPart").gameObject.transform.eulerAngles;
+					Other.transform.position = new Vector3 (transform.position.x , Other.transform.position.y, transform.position.z);
+				}
+
+			} else {
+				Other.transform.eulerAngles = transform.eulerAngles;
+			}
+		}
+	}
+}

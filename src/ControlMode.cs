@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ControlMode
+{
+	simple = 1,
+	touch
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Edelweiss.DecalSystem;
+
+public class DS_Decals : Decals
+{
+	protected override DecalsMeshRenderer AddDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
+	{
+		DecalsMeshRenderer meshRenderer = a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
+		return meshRenderer;
+	}
+}

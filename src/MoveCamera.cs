@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MoveCamera : MonoBehaviour
+{
+	
+	public float speed = 3f;
+	public float ZoomSpeed = 3f;
+	void LateUpdate ()
+	{
+		var Horizontal = Input.GetAxis ("Horizontal");
+		var Vertical = Input.GetAxis ("Vertical");
+		var Jump = Input.GetAxis ("Fire1");
+		var forward = transform.forward;
+		forward.y = 0;
+
+		transform.position += Vector3.left * Vertical * speed * Time.deltaTime;
+		transform.position += Vector3.forward * Horizontal * speed * Time.deltaTime;
+		transform.position += Vector3.up * Jump * ZoomSpeed * Time.deltaTime;
+	}
+}

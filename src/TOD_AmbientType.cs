@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TOD_AmbientType
+{
+	None, Color, Gradient, Spherical
+}

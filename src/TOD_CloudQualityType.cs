@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum TOD_CloudQualityType
+{
+	Fastest,
+	Density,
+	Bumped
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TOD_CloudType
+{
+	Custom, None, Few, Scattered, Broken, Overcast
+}

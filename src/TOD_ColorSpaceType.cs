@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TOD_ColorSpaceType
+{
+	Auto, Linear, Gamma
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TOD_FogType
+{
+	None, Color, Directional
+}

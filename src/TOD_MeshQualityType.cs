@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum TOD_MeshQualityType
+{
+	Low, Medium, High
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum TOD_MoonPositionType
+{
+	OppositeToSun,
+	Realistic
+}

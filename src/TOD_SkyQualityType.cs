@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum TOD_SkyQualityType
+{
+	PerVertex,
+	PerPixel
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum TOD_WeatherType
+{
+	Custom,
+	Clear,
+	Storm,
+	Dust,
+	Fog
+}
