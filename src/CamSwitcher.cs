@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CamSwitcher : MonoBehaviour {
+	public Camera MenuCam;
+	public Camera CarCam1;
+	public Camera CarCam2;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LinesAndFrontControllerSound : MonoBehaviour {
+	public bool LinesEnabled = true;
+	public bool EnableMech = true;
+}

@@ -1,0 +1,449 @@
+// Part of the engine stand-in: replaces the engine's plain components, assets, attributes, Debug, PlayerPrefs and KeyCode; it stores values and draws or plays nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+
+    public class Texture2D : Texture { }
+
+    public class Sprite : Object { }
+
+    public class AudioClip : Object { }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+        private Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+        public Material() { }
+
+        public Material(Material source)
+        {
+            if (source == null) return;
+            name = source.name;
+            color = source.color;
+            mainTexture = source.mainTexture;
+            colors = new Dictionary<string, Color>(source.colors);
+        }
+
+        // Copy on write, so a material cloned member by member never shares its named colours.
+        public void SetColor(string name, Color c)
+        {
+            if (name == "_Color") { color = c; return; }
+            colors = new Dictionary<string, Color>(colors);
+            colors[name] = c;
+        }
+
+        public Color GetColor(string name)
+        {
+            if (name == "_Color") return color;
+            Color c;
+            return colors.TryGetValue(name, out c) ? c : default(Color);
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        internal Material current;
+        internal bool ownsCurrent;
+
+        public Material sharedMaterial
+        {
+            get { return current; }
+            set { current = value; ownsCurrent = false; }
+        }
+
+        public Material material
+        {
+            get
+            {
+                if (!ownsCurrent || current == null)
+                {
+                    current = current != null ? new Material(current) : new Material();
+                    ownsCurrent = true;
+                }
+                return current;
+            }
+            set { current = value; ownsCurrent = true; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class LineRenderer : Renderer
+    {
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public Color startColor = Color.white;
+        public Color endColor = Color.white;
+        internal List<Vector3> positions = new List<Vector3>();
+
+        public int positionCount { get { return positions.Count; } }
+
+        public void SetVertexCount(int count)
+        {
+            if (count < 0) count = 0;
+            if (positions.Count > count) positions.RemoveRange(count, positions.Count - count);
+            while (positions.Count < count) positions.Add(default(Vector3));
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index < 0 || index >= positions.Count)
+            {
+                Debug.LogError("LineRenderer.SetPosition index out of bounds: " + index);
+                return;
+            }
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            if (index < 0 || index >= positions.Count)
+            {
+                Debug.LogError("LineRenderer.GetPosition index out of bounds: " + index);
+                return default(Vector3);
+            }
+            return positions[index];
+        }
+
+        public void SetWidth(float start, float end)
+        {
+            startWidth = start;
+            endWidth = end;
+        }
+
+        public void SetColors(Color start, Color end)
+        {
+            startColor = start;
+            endColor = end;
+        }
+    }
+
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+        public float intensity = 1f;
+    }
+
+    public class Camera : Behaviour
+    {
+        public float farClipPlane = 1000f;
+        public float fieldOfView = 60f;
+
+        public static Camera main
+        {
+            get
+            {
+                foreach (var o in Object.FindObjectsOfType(typeof(Camera)))
+                {
+                    Camera c = o as Camera;
+                    if (c != null && c.isActiveAndEnabled && c.tag == "MainCamera") return c;
+                }
+                return null;
+            }
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool playOnAwake = true;
+        public bool mute;
+        private bool playing;
+
+        public static AudioClip LastClipAtPoint { get; set; }
+
+        public bool isPlaying { get { return playing; } }
+
+        public void Play() { playing = true; }
+
+        public void Stop() { playing = false; }
+
+        public void Pause() { playing = false; }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+        {
+            LastClipAtPoint = clip;
+        }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static bool pause;
+        public static float volume = 1f;
+    }
+
+    [Serializable]
+    public class AnimationState
+    {
+        public string name;
+        public float speed = 1f;
+        public float time;
+        public bool enabled;
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        internal List<AnimationState> states = new List<AnimationState>();
+
+        public string playing { get; private set; }
+
+        public bool isPlaying { get { return playing != null; } }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                foreach (AnimationState s in states)
+                    if (s.name == name) return s;
+                return null;
+            }
+        }
+
+        public AnimationState AddState(string name)
+        {
+            AnimationState s = this[name];
+            if (s == null)
+            {
+                s = new AnimationState { name = name };
+                states.Add(s);
+            }
+            return s;
+        }
+
+        public bool Play()
+        {
+            if (states.Count == 0) return false;
+            return Play(states[0].name);
+        }
+
+        public bool Play(string name)
+        {
+            playing = name;
+            AnimationState found = null;
+            foreach (AnimationState s in states)
+            {
+                s.enabled = s.name == name;
+                if (s.enabled) { s.time = 0f; found = s; }
+            }
+            return found != null;
+        }
+
+        public void CrossFade(string name, float fadeLength = 0.3f) { Play(name); }
+
+        public bool IsPlaying(string name) { return playing != null && playing == name; }
+
+        public void Stop()
+        {
+            playing = null;
+            foreach (AnimationState s in states)
+            {
+                s.enabled = false;
+                s.time = 0f;
+            }
+        }
+
+        public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool playOnAwake = true;
+        public bool enableEmission = true;
+        public float emissionRate = 10f;
+        public float startSpeed = 5f;
+        public float startSize = 1f;
+        public Color startColor = Color.white;
+        public bool loop = true;
+        public float duration = 5f;
+        private bool playing = true;
+
+        public bool isPlaying { get { return playing; } }
+
+        private ParticleSystem[] Systems(bool withChildren)
+        {
+            return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this };
+        }
+
+        public void Play(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren)) ps.playing = true;
+        }
+
+        public void Stop(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren)) ps.playing = false;
+        }
+
+        public void Clear(bool withChildren = true) { }
+
+        public bool IsAlive(bool withChildren = true)
+        {
+            foreach (ParticleSystem ps in Systems(withChildren))
+                if (ps.playing) return true;
+            return false;
+        }
+    }
+
+    public class WheelCollider : Component
+    {
+        public float steerAngle;
+        public float motorTorque;
+        public float brakeTorque;
+        public float radius = 0.5f;
+        public float rpm;
+
+        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
+        {
+            pos = transform.position;
+            quat = transform.rotation;
+        }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+    }
+
+    [Serializable]
+    public class GUIStyle
+    {
+        public int fontSize;
+    }
+
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContextMenu : Attribute
+    {
+        public readonly string menuItem;
+        public ContextMenu(string itemName) { menuItem = itemName; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type type0;
+        public Type type1;
+        public RequireComponent(Type requiredComponent) { type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { type0 = requiredComponent; type1 = requiredComponent2; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public class PropertyAttribute : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public class HeaderAttribute : PropertyAttribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public class TooltipAttribute : PropertyAttribute
+    {
+        public readonly string tooltip;
+        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min;
+        public readonly float max;
+        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute { }
+
+    public static class Debug
+    {
+        public static List<string> Errors { get; } = new List<string>();
+
+        private static string Format(object message) { return message == null ? "Null" : message.ToString(); }
+
+        private static void Write(string kind, string text)
+        {
+            lock (Errors)
+            {
+                if (kind == "Error") Errors.Add(text);
+                Console.Error.WriteLine("[" + kind + "] " + text);
+            }
+        }
+
+        public static void Log(object message) { Write("Log", Format(message)); }
+        public static void Log(object message, Object context) { Write("Log", Format(message)); }
+        public static void LogWarning(object message) { Write("Warning", Format(message)); }
+        public static void LogWarning(object message, Object context) { Write("Warning", Format(message)); }
+        public static void LogError(object message) { Write("Error", Format(message)); }
+        public static void LogError(object message, Object context) { Write("Error", Format(message)); }
+
+        public static void LogException(Exception exception)
+        {
+            Write("Error", exception == null ? "Null" : exception.GetType().Name + ": " + exception.Message);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
+    }
+
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        private static void Set(string key, object value) { lock (values) values[key] = value; }
+
+        private static T Get<T>(string key, T defaultValue)
+        {
+            lock (values)
+            {
+                object v;
+                return values.TryGetValue(key, out v) && v is T ? (T)v : defaultValue;
+            }
+        }
+
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
+        public static void SetString(string key, string value) { Set(key, value); }
+        public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
+        public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
+        public static void DeleteAll() { lock (values) values.Clear(); }
+        public static void Save() { }
+    }
+
+    public enum KeyCode
+    {
+        None, Backspace, Tab, Return, Escape, Space,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow, DownArrow, RightArrow, LeftArrow,
+        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        LeftShift, RightShift, LeftControl, RightControl,
+        Mouse0, Mouse1, Mouse2
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+}
