@@ -1,4 +1,4 @@
-// Part of the engine stand-in: replaces the engine's UI graphics (Graphic, Text, Image, RawImage); they store values and draw nothing.
+// Part of the engine stand-in: replaces the engine's UI graphics (Graphic, Text, Image); they store values and draw nothing.
 namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
@@ -14,10 +14,6 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
-        public Sprite sprite;
-        public Type type;
         private float fill = 1f;
 
         public float fillAmount
@@ -25,10 +21,5 @@ namespace UnityEngine.UI
             get { return fill; }
             set { fill = value < 0f ? 0f : value > 1f ? 1f : value; }
         }
-    }
-
-    public class RawImage : Graphic
-    {
-        public Texture texture;
     }
 }
