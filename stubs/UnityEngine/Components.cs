@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public class Texture : Object { }
 
-
-
     public class AudioClip : Object { }
 
     public class Material : Object
