@@ -173,6 +173,7 @@ public class LanesScript : MonoBehaviour {
 			GameObject GO = other.transform.parent.gameObject;
 			SomethingIn = true;
 			Quaternion RelativeRotation = Quaternion.Inverse(transform.rotation) * GO.transform.rotation;
+			Angle = Quaternion.Angle(Quaternion.identity, RelativeRotation);
 			GO.GetComponent<CarManager>().ChangeLane(MyLane);
 			if(Angle > 120)
 			{
