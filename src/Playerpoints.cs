@@ -285,6 +285,6 @@ public class Playerpoints : MonoBehaviour
 
     public void ShowTheEnd()
     {
-
+        EndScenario();
     }
 }

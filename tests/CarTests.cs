@@ -271,4 +271,271 @@ public class CarTests
         Engine.Run(seconds);
         Assert.Equal(count, Count(text));
     }
+
+    [Fact]
+    public void RainWithoutLightsCostsUntilTheLightsGoOn()
+    {
+        Begin();
+        var rain = Ev<EnableRain>();
+        rain.EnableAfterTime = true;
+        rain.TimeToStart = 2;
+        Engine.Run(8.1f);
+        Assert.True(rain.Rain.activeSelf);
+        Assert.Equal(2, Count("ΟΔΗΓΗΣΗ ΜΕ ΒΡΟΧΗ ΧΩΡΙΣ ΦΩΤΑ -2"));
+        Key(KeyCode.L);
+        Engine.Run(6);
+        Assert.Equal(2, Count("ΟΔΗΓΗΣΗ ΜΕ ΒΡΟΧΗ ΧΩΡΙΣ ΦΩΤΑ -2"));
+    }
+
+    [Fact]
+    public void DrivingBackTooFarFreezesTimeAndWarnsOnce()
+    {
+        Begin();
+        Key(KeyCode.Q);
+        Engine.Run(0.8f);
+        Key(KeyCode.Q);
+        Key(KeyCode.T);
+        Drive(4);
+        Assert.False(Car.DangerousDriveMessage.activeSelf);
+        Drive(3);
+        Assert.True(Car.DangerousDriveMessage.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Car.transform.position.z < 80);
+        Car.DangerousDriveMessage.SetActive(false);
+        Time.timeScale = 1;
+        Drive(1);
+        Assert.False(Car.DangerousDriveMessage.activeSelf);
+    }
+
+    [Fact]
+    public void EngineLeftRunningWhileStoppedCosts()
+    {
+        Begin();
+        Key(KeyCode.T);
+        Engine.Run(6.1f);
+        Assert.Equal(2, Count("ΜΗ ΚΛΕΙΣΙΜΟ ΜΗΧΑΝΗΣ -2"));
+        Key(KeyCode.T);
+        Engine.Run(6);
+        Assert.Equal(2, Count("ΜΗ ΚΛΕΙΣΙΜΟ ΜΗΧΑΝΗΣ -2"));
+    }
+
+    [Fact]
+    public void SafeAreaStretchesToTheStoppingDistance()
+    {
+        Begin();
+        Key(KeyCode.T);
+        Drive(3);
+        float v = Car.speed / 3.6f, total = v * v / (2 * 0.66f * 9.81f) + 1.5f * v;
+        var area = Car.SafeAreaObject.transform;
+        Assert.True(area.gameObject.activeSelf);
+        Assert.Equal(total, area.localScale.z, 3);
+        Assert.Equal(2 + total / 2, area.localPosition.z, 3);
+        Drive(4, -1);
+        Assert.False(area.gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(null, 1)]
+    [InlineData(KeyCode.Z, 0)]
+    [InlineData(KeyCode.C, 1)]
+    [InlineData(KeyCode.X, 1)]
+    public void TurningWithoutTheFlasherCosts(KeyCode? key, int count)
+    {
+        Begin();
+        Key(KeyCode.T);
+        if (key.HasValue) Key(key.Value);
+        Drive(1);
+        Drive(1.5f, 1, -0.5f);
+        Assert.Equal(count, Count("ΣΤΡΟΦΗ ΧΩΡΙΣ FLASH -4"));
+    }
+
+    [Theory]
+    [InlineData(12.5f, "ΣΤΑΜΑΤΗΣΕΣ ΣΕ ΝΟΜΙΜΟ ΣΗΜΕΙΟ +10")]
+    [InlineData(9f, "ΣΤΑΜΑΤΗΣΕΣ ΠΑΡΑΝΟΜΑ -10")]
+    public void DamagedCarStopsAndGoesOnWithDoubledConsumptionUntilTheEnd(float x, string text)
+    {
+        Begin();
+        Engine.Step(0.02f);
+        Put(x, 250);
+        Key(KeyCode.T);
+        Drive(3);
+        var car = Car;
+        car.CarDamaged = true;
+        Drive(4, -1);
+        Assert.True(MyUIController.UIController.SecondWindow.activeSelf);
+        Assert.False(car.enabled || car.GetComponent<Drivetrain>().enabled);
+        Assert.Equal(1, Count(text));
+        car.SendMessage("IncreaseFuelLoss");
+        Assert.True(car.enabled && car.GetComponent<Drivetrain>().enabled);
+        Assert.Equal(200, car.Multi);
+        Key(KeyCode.T);
+        Engine.Run(190, 1);
+        Assert.False(P.FinalScreen.activeSelf);
+        Engine.Run(411, 1);
+        Assert.Equal(1, Count(text));
+        Assert.True(Count("ΒΛΑΒΗ ΣΤΟΝ ΚΙΝΗΤΗΡΑ -2") >= 4);
+        Assert.False(car.enabled);
+        Assert.True(P.FinalScreen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void BatteryDamageWarnsOnceInLaneOneOrTwo()
+    {
+        Begin();
+        Engine.Step(0.02f);
+        var warning = MyUIController.UIController.WarningImage;
+        Car.SendMessage("BatteryDamaged");
+        Engine.Run(2);
+        Assert.False(warning.activeSelf);
+        Put(5.5f, 250);
+        Engine.Run(1);
+        Assert.True(warning.activeSelf);
+        warning.SetActive(false);
+        Put(2f, 250);
+        Engine.Run(2);
+        Assert.False(warning.activeSelf);
+    }
+
+    [Fact]
+    public void RedLightSidewalkAndRotationCheckTriggers()
+    {
+        Begin();
+        Trigger("CarCollider", 120, 50);
+        Trigger("Pezodromio", 125, 2);
+        var rot = Trigger("Rotation", 135, 2);
+        rot.tag = "RotationCheck";
+        rot.AddComponent<CheckCarRotatio>().RotationCheck = 30;
+        Key(KeyCode.T);
+        Drive(5);
+        Assert.Equal("ΠΑΤΗΣΕΣ ΠΕΖΟΔΡΟΜΙΟ -10", Since(0).First(t => !t.StartsWith("ΔΕΝ ΕΝ")));
+        Assert.Equal(30, Car.RotateDifference, 3);
+        Drive(5);
+        Assert.Equal(1, Count("ΠΕΡΑΣΕΣ ΜΕ ΚΟΚΚΙΝΟ -20"));
+        Assert.True(P.FinalScreen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void AirConditioningRaisesConsumptionAndCosts()
+    {
+        Begin();
+        Engine.Step(0.02f);
+        var air = Ev<AirCondition>().AirC;
+        Key(KeyCode.I);
+        Assert.True(air.activeSelf);
+        Assert.Equal(130, Car.Multi, 3);
+        Key(KeyCode.I);
+        Assert.False(air.activeSelf);
+        Assert.Equal(100, Car.Multi, 3);
+        Assert.Equal(1, Count("Ο ΚΛΙΜΑΤΙΣΜΟΣ ΑΥΞΑΝΕΙ ΤΗΝ ΚΑΤΑΝΑΛΩΣΗ ΚΑΥΣΙΜΟΥ -2"));
+    }
+
+    [Theory]
+    [InlineData(false, false, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΖΩΝΗ ΑΣΦΑΛΕΙΑΣ -10")]
+    [InlineData(true, false, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΚΡΑΝΟΣ -10")]
+    [InlineData(false, true, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΖΩΝΗ ΑΣΦΑΛΕΙΑΣ -10")]
+    public void SeatBeltCheckOpensTheWindowAndCosts(bool moto, bool drive, string text)
+    {
+        Begin();
+        var belt = Ev<SeatBelt>();
+        belt.motoError = moto;
+        Engine.Step(0.02f);
+        Key(KeyCode.H);
+        Assert.True(belt.SeatBeltIcon.activeSelf);
+        Engine.Run(1);
+        Assert.False(belt.WindowErroSeat.activeSelf);
+        if (drive) { Key(KeyCode.T); Drive(2); } else Put(9, 250);
+        Engine.Step(0.02f);
+        Assert.True(belt.WindowErroSeat.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(1, Count(text));
+    }
+
+    static TOD_CycleParameters Sky => GameObject.Find("Sky Dome").GetComponent<TOD_Sky>().Cycle;
+
+    [Fact]
+    public void HeadlightsToggleAndAiLightsFollowTheHour()
+    {
+        Begin();
+        var lights = Ev<LightsController>();
+        var ai = HighwayScene.Obj("AiCar", null, Vector3.zero).AddComponent<LightsAIcONTROLLER>();
+        ai.lightss = HighwayScene.Obj("AiLights", ai.gameObject, Vector3.zero);
+        Engine.Step(0.02f);
+        Assert.False(lights.LightsObject.activeSelf || ai.lightss.activeSelf);
+        Key(KeyCode.L);
+        Assert.True(lights.LightsObject.activeSelf && lights.LightObj.activeSelf);
+        Key(KeyCode.L);
+        Assert.False(lights.LightsObject.activeSelf || lights.LightObj.activeSelf);
+        Sky.Hour = 20;
+        Engine.Step(0.02f);
+        Assert.True(ai.LightsOn && ai.lightss.activeSelf);
+        Put(9, 250);
+        Assert.True(lights.ErrorWindow.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        lights.ErrorWindow.SetActive(false);
+        Time.timeScale = 1;
+        Put(5.5f, 250);
+        Assert.False(lights.ErrorWindow.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(false, 20, false, true, 0)]
+    [InlineData(false, 20, true, false, 0)]
+    [InlineData(false, 12, false, false, 0)]
+    [InlineData(true, 12, false, true, 1)]
+    [InlineData(true, 12, true, false, 0)]
+    public void LightsCheckOnTheHighwayLanes(bool moto, float hour, bool lightsOn, bool window, int cost)
+    {
+        Begin();
+        var lights = Ev<LightsController>();
+        lights.MotoCheckLight = moto;
+        Sky.Hour = hour;
+        Engine.Step(0.02f);
+        if (lightsOn) Key(KeyCode.L);
+        Engine.Run(1);
+        Assert.False(lights.ErrorWindow.activeSelf);
+        Put(9, 250);
+        Engine.Run(1);
+        Assert.Equal(window, lights.ErrorWindow.activeSelf);
+        Assert.Equal(cost, Count("ΕΚΚΙΝΗΣΑΤΕ ΧΩΡΙΣ ΦΩΤΑ -20"));
+    }
+
+    [Fact]
+    public void EngineFaultOffersTheChoiceAndFixingScoresOnce()
+    {
+        Begin();
+        var error = Ev<EngineError>();
+        error.TimeToShow = 2;
+        Engine.Run(1.9f);
+        Assert.False(error.EngineErrorIconUI.activeSelf || error.UIENDGAME.activeSelf);
+        Engine.Run(0.2f);
+        Assert.True(error.EngineHaveError && error.EngineErrorIcon.activeSelf && error.EngineErrorIconUI.activeSelf);
+        Assert.True(error.UIENDGAME.activeSelf);
+        P.SendMessage("FixEngine");
+        Assert.False(error.EngineHaveError || error.UIENDGAME.activeSelf || error.EngineErrorIconUI.activeSelf);
+        error.ErrorEngine();
+        P.SendMessage("FixEngine");
+        Assert.Equal(1, Count("Η ΒΛΑΒΗ ΑΠΟΚΑΤΑΣΤΑΘΗΚΕ +10"));
+    }
+
+    [Theory]
+    [InlineData(-1, false)]
+    [InlineData(1, true)]
+    public void UnfixedEngineFaultEndsAfterAMinute(int show, bool fatal)
+    {
+        Begin();
+        var error = Ev<EngineError>();
+        error.TimeToShow = show;
+        Engine.Run(1.1f);
+        Assert.Equal(fatal, error.UIENDGAME.activeSelf);
+        if (fatal) P.SendMessage("DoNotFixEngine");
+        Assert.False(error.UIENDGAME.activeSelf);
+        Assert.Equal(fatal, error.EngineHaveError);
+        Engine.Run(59.4f, 0.1f);
+        Assert.False(error.EngineErrorIconUIFatal.activeSelf);
+        Engine.Run(1, 0.1f);
+        Assert.Equal(fatal, error.EngineErrorIconUIFatal.activeSelf);
+        Assert.Equal(fatal ? 0 : 1, Time.timeScale);
+    }
 }
