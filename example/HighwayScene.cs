@@ -86,6 +86,14 @@ public static class HighwayScene
                     made[i] = lane;
                 }
                 lanes.Lane1 = made[0]; lanes.Lane2 = made[1]; lanes.Lane3 = made[2]; lanes.EmergencyLane = made[3];
+                // On a curve each lane's end turns the AI cars: onto the next piece (right), into this one (left).
+                var turns = turn == 0 ? null : Obj(dir > 0 ? "RIGHTTURN" : "LEFTTURNS", piece, Vector3.zero);
+                for (int i = 0; turns != null && i < 3; i++)
+                {
+                    var exit = Obj("ExitTurn", turns, new Vector3(dir * LaneX[i], 0, PieceLength - 2f));
+                    Box(exit, new Vector3(1f, 2f, 1f), true);
+                    exit.AddComponent<CarAiRotation>().ExitTurn = true;
+                }
             }
             return piece;
         });

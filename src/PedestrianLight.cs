@@ -50,6 +50,7 @@ public class PedestrianLight : MonoBehaviour {
                 if (Angle >= -60 && Angle <= 60)
                 {
                     Player.GetComponent<CarManager>().PointEvent.RemovePoints(2, "ΕΙΣΑΙ ΠΑΝΩ ΣΕ ΔΙΑΒΑΣΗ ΠΕΖΩΝ");
+                    Send = true;
                 }
             }
         }
