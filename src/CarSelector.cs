@@ -45,7 +45,7 @@ public class CarSelector : MonoBehaviour {
 			Canvas.SetActive(true);
 					
 				GetComponent<CamSwitcher>().MenuCam.GetComponent<AudioListener>().enabled = false;
-                GetComponent<CamSwitcher>().CarCam1.GetComponent<AudioListener>().enabled = true;
+                GetComponent<CamSwitcher>().CarCam2.GetComponent<AudioListener>().enabled = true;
 
 
             }

@@ -270,4 +270,139 @@ public class WorldTests
             Assert.True(ped.cb.Min(c => Enumerable.Range(0, 101).Min(k => Vector3.Distance(c.GetPosition(k / 100f), h))) < 3);
         }
     }
+
+    [Fact]
+    public void WalkerTurnsBackDogFleesThePlayerAndTheGateStartsItsAnimation()
+    {
+        GameObject player = null, dog = null, man = null, door = null;
+        Level(() =>
+        {
+            player = Obj("Player", null, V(0, 0, -50));
+            player.tag = "Player";
+            Box(player, V(2, 2, 4), false);
+            player.AddComponent<Rigidbody>().isKinematic = true;
+            man = Obj("Man", null, V(20, 0, 0));
+            Anim(man, "Idle", "Walk");
+            man.AddComponent<WalkingMan>().MaxDistance = 3;
+            dog = Obj("Dog", null, Vector3.zero);
+            Anim(dog, "Idled", "Walk", "Run");
+            var d = dog.AddComponent<DogController>();
+            d.DistanceToRun = 5;
+            d.DistanceToWalk = 20;
+            d.RunSpeed = 4;
+            d.MoveSpeed = 1;
+            var gate = Obj("Gate", null, V(0, 0, -30));
+            Box(gate, V(4, 2, 2), true);
+            door = Obj("Door", null, Vector3.zero);
+            Anim(door, "Open");
+            gate.AddComponent<EnableAnimation>().AnimationHolder = door;
+        });
+        string Play(GameObject g) { return g.GetComponent<Animation>().playing; }
+        Run(3.2f, 0.05f);
+        Assert.Equal(new[] { "Idle", "Idled", null }, new[] { Play(man), Play(dog), Play(door) });
+        Assert.InRange(man.transform.position.z, 3, 3.1f);
+        player.transform.position = V(0, 0, -30);
+        Run(2.2f, 0.05f);
+        Assert.Equal(new[] { "Walk", "Idled", "Open" }, new[] { Play(man), Play(dog), Play(door) });
+        Assert.Equal(180, Vector3.Angle(man.transform.forward, Vector3.forward), 2);
+        player.transform.position = V(0, 0, -10);
+        Run(1, 0.05f);
+        Assert.Equal("Walk", Play(dog));
+        Assert.Equal(-1, dog.transform.position.x, 1);
+        player.transform.position = V(-1, 0, -2);
+        Run(0.5f, 0.05f);
+        Assert.Equal("Run", Play(dog));
+        Assert.Equal(-3, dog.transform.position.x, 1);
+    }
+
+    [Fact]
+    public void CameraKeysEnableOneCameraAndCarTwoGetsItsCameraAndListener()
+    {
+        HighwayScene.Start();
+        var car = Car();
+        car.GetComponent<CarManager>().enabled = car.GetComponent<Drivetrain>().enabled = false;
+        Camera Cam(bool on)
+        {
+            var c = Obj("Cam", null, Vector3.zero).AddComponent<Camera>();
+            c.enabled = c.gameObject.AddComponent<AudioListener>().enabled = on;
+            return c;
+        }
+        string On(params Behaviour[] b) { return string.Concat(b.Select(x => x.enabled ? 1 : 0)); }
+        var sel = Obj("Selector", null, Vector3.zero);
+        var sw = sel.AddComponent<CamSwitcher>();
+        sw.MenuCam = Cam(true);
+        sw.CarCam1 = Cam(false);
+        sw.CarCam2 = Cam(false);
+        var cs = sel.AddComponent<CarSelector>();
+        cs.Car2 = car;
+        cs.Car2Dashboard = Obj("Dash", null, Vector3.zero);
+        cs.Car2Dashboard.SetActive(false);
+        cs.Canvas = GameObject.Find("Canvas");
+        var sc = sel.AddComponent<SelectCamera>();
+        sc.cam = new[] { Cam(true), Cam(true), Cam(true) };
+        var map = Obj("Map", null, V(0, 50, 0));
+        map.AddComponent<FollowCarPosMap>();
+        Engine.Step(0.1f);
+        Assert.Equal("100", On(sc.cam));
+        Assert.Equal(car.transform.position + V(0, 49.65f, 0), map.transform.position);
+        Engine.Press(KeyCode.Alpha3);
+        Engine.Step(0.1f);
+        Assert.Equal("001", On(sc.cam));
+        Engine.Press(KeyCode.Alpha2);
+        Engine.Step(0.1f);
+        Assert.Equal("010", On(sc.cam));
+        var cams = new[] { sw.MenuCam, sw.CarCam1, sw.CarCam2 };
+        Assert.Equal("001001", On(cams) + On(cams.Select(c => c.GetComponent<AudioListener>()).ToArray()));
+        Assert.True(car.GetComponent<CarManager>().enabled && car.GetComponent<Drivetrain>().enabled && cs.Car2Dashboard.activeSelf);
+    }
+
+    [Fact]
+    public void EffectsStopAndRemoveParticlesBlinkSpawnAndBuildTheirParts()
+    {
+        GameObject fx = null, bl = null, dec = null, h = null, rd = null, cog = null, dust = null;
+        Level(() =>
+        {
+            Obj("Sun", null, Vector3.zero).AddComponent<Light>().color = new Color(0.5f, 1, 1);
+            Box(Obj("Ground", null, Vector3.zero), V(50, 1, 50), false);
+            fx = Obj("Fx", null, V(0, 5, 0));
+            fx.AddComponent<ParticleSystem>();
+            fx.AddComponent<CFX_AutoStopLoopedEffect>().effectDuration = 0.8f;
+            fx.AddComponent<CFX_AutoDestructShuriken>();
+            fx.AddComponent<CFX_Demo_Translate>();
+            bl = Obj("Bl", null, Vector3.zero);
+            bl.AddComponent<blinkers>();
+            Obj("Blinker", bl, Vector3.zero);
+            Obj("Lamp", bl, Vector3.zero);
+            dec = Obj("Decals", null, Vector3.zero);
+            dec.AddComponent<DS_Decals>();
+            dec.AddComponent<DS_SkinnedDecals>();
+            var s = Obj("Spawner", null, Vector3.zero).AddComponent<SpawnObjects>();
+            s.ObjectToSpawn = Engine.Prefab(() => Obj("Spawned", null, Vector3.zero));
+            s.Interval = 0.2f;
+            s.NumObjects = 2.5f;
+            h = Obj("H", null, V(0, 9, 0));
+            h.AddComponent<SetHeightUpdate>().SetHeight = 2;
+            rd = Obj("Rd", null, V(3, 5, 3));
+            rd.AddComponent<RaycastDown>();
+            cog = Obj("Cog", null, V(0, 9, 0));
+            cog.AddComponent<Rigidbody>();
+            cog.AddComponent<CenterOfGravity>().Cog = V(0, -1, 0);
+            dust = Obj("Dust", null, V(0, 9, 0));
+            dust.AddComponent<MeshRenderer>();
+            dust.AddComponent<DustElement>();
+        });
+        Run(0.6f, 0.05f);
+        Assert.Equal("01", string.Concat(bl.transform.Cast<Transform>().Select(t => t.gameObject.activeSelf ? 1 : 0)));
+        Assert.Equal(3, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "Spawned(Clone)"));
+        Assert.Equal(new[] { 2f, 0.5f }, new[] { h.transform.position.y, rd.transform.position.y });
+        Assert.Equal(V(0, -1, 0), cog.GetComponent<Rigidbody>().centerOfMass);
+        Assert.Equal(new Color(0.25f, 0.5f, 0.5f, 1), dust.GetComponent<Renderer>().material.GetColor("_TintColor"));
+        Assert.NotNull(dec.GetComponentInChildren<DS_DecalsMeshRenderer>());
+        Assert.NotNull(dec.GetComponentInChildren<DS_SkinnedDecalsMeshRenderer>());
+        Assert.True(fx.GetComponent<ParticleSystem>().isPlaying);
+        Run(0.35f, 0.05f);
+        Assert.False(fx.GetComponent<ParticleSystem>().isPlaying || fx.GetComponent<CFX_Demo_Translate>().enabled);
+        Run(0.2f, 0.05f);
+        Assert.False(fx);
+    }
 }
