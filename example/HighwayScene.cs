@@ -79,6 +79,7 @@ public static class HighwayScene
                 {
                     var lane = Obj(i < 3 ? "Lane" + (i + 1) : kinds[i] == LanesScript.Lane.Neutral ? "NeutralLane" : "EmergencyLane",
                         part, new Vector3(dir * LaneX[i], 0, PieceLength / 2));
+                    lane.transform.localRotation = Quaternion.Euler(0, dir > 0 ? 0 : 180, 0);
                     Box(lane, new Vector3(3.5f, 2f, PieceLength), true);
                     var script = lane.AddComponent<LanesScript>();
                     script.MyLane = kinds[i];

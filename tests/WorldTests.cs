@@ -54,7 +54,7 @@ public class WorldTests
             var lane = c.CurrentLane.GetComponent<LanesScript>();
             Assert.Equal(lane.MyLane, c.CarLane);
             Assert.True(c.name == "OtherCar(Clone)" || c.CarLane != Lane.Lane1 && (c.name == "OtherCarTruck(Clone)" || c.CarLane == Lane.Lane3));
-            Assert.Equal(lane.transform.parent.name == "LeftPart" ? 180 : 0, Vector3.Angle(c.transform.forward, lane.transform.forward), 1);
+            Assert.Equal(lane.transform.parent.name == "LeftPart" ? 180 : 0, Vector3.Angle(c.transform.forward, lane.transform.parent.parent.forward), 1);
         }
     }
 
@@ -193,7 +193,7 @@ public class WorldTests
             d.carPrefab = Engine.Prefab(() =>
             {
                 var c = Box(O("AiCar"), V(1.8f, 1.4f, 4), false).gameObject;
-                c.AddComponent<Rigidbody>();
+                c.AddComponent<Rigidbody>().mass = 10;
                 c.AddComponent<wheelAI>().wheel = new[] { 0, 1, 2, 3 }.Select(i => O("Wheel", c).AddComponent<WheelCollider>()).ToArray();
                 return c;
             });
@@ -203,18 +203,10 @@ public class WorldTests
             Box(O("Stop", t.gameObject, V(0, 0.75f, -5)), V(6, 1.5f, 10), true);
         });
         wheelAI w = null; float brake = 0;
-        // The wheels' part: net torque speeds the body, the front wheels turn it.
         void Drive(float s)
         {
             for (float t = 0; t < s; t += 0.05f, Engine.Step(0.05f))
-            {
-                if (!(w = (wheelAI)Object.FindObjectOfType(typeof(wheelAI)))) continue;
-                var b = w.GetComponent<Rigidbody>();
-                float v = Mathf.Max(0, b.velocity.magnitude + (w.wheel[2].motorTorque - w.wheel[2].brakeTorque) * 0.01f);
-                w.transform.Rotate(0, w.wheel[0].steerAngle * v * 0.02f, 0);
-                b.velocity = w.transform.forward * v;
-                brake = Mathf.Max(brake, w.wheel[2].brakeTorque);
-            }
+                if (w = (wheelAI)Object.FindObjectOfType(typeof(wheelAI))) brake = Mathf.Max(brake, w.wheel[2].brakeTorque);
         }
         float Off(CubicBezier[] cs, Vector3 at) { return cs.Min(c => Enumerable.Range(0, 101).Min(k => Vector3.Distance(c.GetPosition(k / 100f), at))); }
         Drive(0.5f);

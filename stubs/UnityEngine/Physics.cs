@@ -1,5 +1,5 @@
-// Part of the engine stand-in (not the engine's physics): rigidbodies move by their velocity, box
-// colliders report trigger and collision messages when they start to overlap, stay and part, and rays
+// Part of the engine stand-in (not the engine's physics): rigidbodies move by their velocity (wheels drive
+// it), box colliders report trigger and collision messages when they start to overlap, stay and part, and rays
 // meet the nearest box. No forces, gravity or contact response.
 using System;
 using System.Collections.Generic;
@@ -109,7 +109,10 @@ namespace UnityEngine
             foreach (var go in Engine.Objects())
             {
                 var rb = go.GetComponent<Rigidbody>();
-                if (rb && !rb.isKinematic && go.activeInHierarchy) go.transform.position += rb.velocity * Time.deltaTime;
+                if (!rb || rb.isKinematic || !go.activeInHierarchy) continue;
+                var wheels = go.GetComponentsInChildren<WheelCollider>();
+                if (wheels.Length > 0) Roll(rb, wheels);
+                go.transform.position += rb.velocity * Time.deltaTime;
             }
             var boxes = Boxes();
             var now = new HashSet<(Collider, Collider)>();
@@ -133,6 +136,22 @@ namespace UnityEngine
                     && (pair.Item1.isTrigger || pair.Item2.isTrigger))
                     Send(pair, "OnTriggerExit");
             touching = now;
+        }
+
+        // Wheels drive their body: their net torque speeds it along its forward, the most steered one turns it
+        // (a 2.5 m wheelbase).
+        static void Roll(Rigidbody rb, WheelCollider[] wheels)
+        {
+            float force = 0f, steer = 0f;
+            foreach (var w in wheels)
+            {
+                force += (w.motorTorque - w.brakeTorque) / (w.radius * wheels.Length);
+                if (Mathf.Abs(w.steerAngle) > Mathf.Abs(steer)) steer = w.steerAngle;
+            }
+            var t = rb.transform;
+            float v = Mathf.Max(0f, Vector3.Dot(rb.velocity, t.forward) + force / rb.mass * Time.deltaTime);
+            t.Rotate(0f, steer * v / 2.5f * Time.deltaTime, 0f);
+            rb.velocity = t.forward * v;
         }
 
         static void Send((Collider a, Collider b) pair, string message)
