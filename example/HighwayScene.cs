@@ -77,7 +77,7 @@ public static class HighwayScene
                 var made = new GameObject[4];
                 for (int i = 0; i < 4; i++)
                 {
-                    var lane = Obj(i < 3 ? "Lane" + (i + 1) : kinds[i] == LanesScript.Lane.Neutral ? "NeutralLane" : "EmergencyLane",
+                    var lane = Obj(i < 3 ? "Line" + (i + 1) : kinds[i] == LanesScript.Lane.Neutral ? "NeutralLane" : "EmergencyLane",
                         part, new Vector3(dir * LaneX[i], 0, PieceLength / 2));
                     Box(lane, new Vector3(3.5f, 2f, PieceLength), true);
                     var script = lane.AddComponent<LanesScript>();

@@ -126,7 +126,8 @@ public class CarManager : MonoBehaviour {
 	private void Start(){
 		LightControllers = GameObject.FindGameObjectsWithTag ("LightController");
 		if (DontSpawnLineChecker == false) {
-			linesChecker = Resources.Load ("LinesChecker") as GameObject;
+			linesChecker = Instantiate (Resources.Load ("LinesChecker")) as GameObject;
+			linesChecker.transform.SetParent (transform, false);
 		}
 
 

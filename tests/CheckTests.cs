@@ -1,0 +1,233 @@
+using System.Linq;
+using DelayedResponsesMode;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+using Xunit;
+using static HighwayScene;
+
+public class CheckTests
+{
+    static Playerpoints P => GameObject.Find("_Events").GetComponent<Playerpoints>();
+    static GameObject Car => GameObject.Find("Kooper");
+    static CarManager CM => Car.GetComponent<CarManager>();
+    static Vector3 Pos => Car.transform.position;
+    static int N(string e) => P.MinusTexts.Concat(P.PLusTexts).Count(t => t == e);
+    static T Add<T>(GameObject g) where T : Component => g.AddComponent<T>();
+    static GameObject Off(string name) { var g = Obj(name, null, Vector3.zero); g.SetActive(false); return g; }
+
+    static void Scene() { HighwayScene.Start(); Random.InitState(3); Engine.Step(0.02f); }
+    static void Go(float v = 1) { Engine.Press(KeyCode.T); Engine.Step(0.02f); Engine.SetAxis("Vertical", v); }
+    // A trigger box on the player's road, dz ahead of it (or under a parent at a local place).
+    static GameObject At(string name, float dz, float len = 2, GameObject parent = null, float x = 0)
+    {
+        var g = Obj(name, parent, parent ? new Vector3(x, 0, dz) : Pos + new Vector3(x, 0, dz));
+        Box(g, new Vector3(2, 2, len), true);
+        return g;
+    }
+    static GameObject Solid(string name, Vector3 at)
+    {
+        var g = Obj(name, null, at);
+        g.tag = "Car";
+        Box(g, new Vector3(1.8f, 1.4f, 4.2f), false);
+        Add<Rigidbody>(g).isKinematic = true;
+        return g;
+    }
+
+    [Fact]
+    public void BlindSpotArrowsFollowCarsAndABikesBlindSpotCosts()
+    {
+        Scene();
+        var view = GameObject.Find("_Events").GetComponent<HideView>();
+        Engine.Press(KeyCode.V);
+        Engine.Step(0.02f);
+        Assert.False(view.bASEhiDE.activeSelf);
+        foreach (var s in new[] { "Left", "Right", "Back" })
+        {
+            var t = At(s, s == "Back" ? -6 : 0, 2, Car, s == "Left" ? -4 : s == "Right" ? 4 : 0);
+            Add<MeshRenderer>(t);
+            Add<BlindSpotTriggers>(t);
+        }
+        var other = Solid("Other", Pos + new Vector3(-4, 0, 0));
+        Engine.Step(0.02f);
+        Assert.True(view.LeftArrow.activeSelf);
+        Assert.False(view.RightArrow.activeSelf || view.BackArrow.activeSelf);
+        other.transform.position = Pos + new Vector3(0, 0, -7);
+        Engine.Step(0.02f);
+        Assert.False(view.LeftArrow.activeSelf);
+        Assert.True(view.BackArrow.activeSelf);
+        var bike = At("Bike", 0);
+        Add<MeshRenderer>(bike);
+        Add<BlindSpotTriggers>(bike).BikeBlind = true;
+        Engine.Run(4.9f);
+        Assert.Equal(0, N("ΠΑΡΑΜΟΝΗ ΣΕ ΤΥΦΛΟ ΣΗΜΕΙΟ -5"));
+        Engine.Run(2.2f);
+        Assert.Equal(2, N("ΠΑΡΑΜΟΝΗ ΣΕ ΤΥΦΛΟ ΣΗΜΕΙΟ -5"));
+    }
+
+    [Fact]
+    public void FatigueDrainsRefillsAtRestPulsesTheVignetteAndEndsAtZero()
+    {
+        Scene();
+        var rest = Add<DriverRest>(Obj("Rest", null, Vector3.zero));
+        rest.ImageBar = Add<Image>(Obj("Bar", rest.gameObject, Vector3.zero));
+        rest.Black = Add<Image>(Obj("Black", rest.gameObject, Vector3.zero));
+        rest.vig = Add<Vignetting>(Camera.main.gameObject);
+        rest.FinalWindow = Off("Tired");
+        rest.tiredP = 0.01f;
+        Go();
+        Engine.Run(3);
+        float drained = rest.ImageBar.fillAmount;
+        Assert.True(drained < 0.99f);
+        Engine.SetAxis("Vertical", -1);
+        Engine.Run(3);
+        Assert.True(rest.ImageBar.fillAmount > drained);
+        Assert.Equal(new Color(0, 1, 0), rest.ImageBar.color);
+        rest.ImageBar.fillAmount = 0.21f;
+        Engine.SetAxis("Vertical", 1);
+        float max = 0;
+        for (int i = 0; i < 130; i++) { Engine.Step(0.1f); max = Mathf.Max(max, rest.vig.intensity); }
+        Assert.True(max > 340 && rest.vig.intensity < 50);
+        Assert.Equal(new Color(1, 0, 0), rest.ImageBar.color);
+        Engine.Run(10, 0.1f);
+        Assert.Equal(1, N("ΥΠΕΡΒΟΛΙΚΗ ΚΟΠΩΣΗ -30"));
+        Assert.True(rest.FinalWindow.activeSelf && P.FinalScreen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    static (VignetteAndChromaticAberration, T) Effect<T>() where T : MonoBehaviour
+    {
+        var cam = Camera.main.gameObject;
+        return (Add<VignetteAndChromaticAberration>(cam), Add<T>(cam));
+    }
+
+    [Fact]
+    public void AlcoholBlurWandersWithinItsBoundsAndTheCarAnswersASecondLate()
+    {
+        Scene();
+        var (v, d) = Effect<DruggedController>();
+        d.TypeSet = GameType.Alcohol_5;
+        try
+        {
+            Go();
+            Assert.Equal(1f, Configurations.InputDelay);
+            Engine.Run(0.9f);
+            Assert.Equal(0, CM.speed);
+            Engine.Run(0.3f);
+            Assert.True(CM.speed > 0);
+            var seen = new System.Collections.Generic.HashSet<float>();
+            for (int i = 0; i < 150; i++)
+            {
+                Engine.Step(0.1f);
+                Assert.InRange(v.blurSpread, 0.1f, 2f);
+                seen.Add(v.blurSpread);
+            }
+            Assert.True(seen.Count > 5);
+        }
+        finally { Configurations.InputDelay = 0; }
+    }
+
+    [Theory]
+    [InlineData(GameType.Alcohol_3, 0.5f, 0f, 1f)]
+    [InlineData(GameType.Alcohol_8, 1.5f, 0f, 3f)]
+    [InlineData(GameType.Drugged, 3f, 10f, 5f)]
+    public void EachGameTypeSetsItsDelayIntensityAndBlurCeiling(GameType type, float delay, float intensity, float ceiling)
+    {
+        Scene();
+        var (v, d) = Effect<DruggedController>();
+        d.TypeSet = type;
+        try
+        {
+            float max = 0;
+            for (int i = 0; i < 400; i++) { Engine.Step(0.1f); max = Mathf.Max(max, v.blurSpread); }
+            Assert.Equal(delay, Configurations.InputDelay);
+            Assert.Equal(intensity, v.intensity);
+            Assert.Equal(ceiling, max, 3);
+        }
+        finally { Configurations.InputDelay = 0; }
+    }
+
+    [Fact]
+    public void MicrosleepBlacksOutForASecondWithThrottleInputIgnored()
+    {
+        Scene();
+        var (v, m) = Effect<MicroSleepController>();
+        m.blackScreen = Off("BlackScreen");
+        var drive = Car.GetComponent<Drivetrain>();
+        try
+        {
+            Go();
+            for (int i = 0; i < 3000 && !m.blackScreen.activeSelf; i++) Engine.Step(0.02f);
+            Assert.True(m.blackScreen.activeSelf);
+            Assert.Equal(100000f, v.blur);
+            Engine.Run(0.9f);
+            Assert.True(m.blackScreen.activeSelf);
+            Assert.Equal(0, drive.throttle);
+            Engine.Run(0.14f);
+            Assert.False(m.blackScreen.activeSelf);
+            Assert.Equal(1, drive.throttle);
+        }
+        finally { Configurations.AllowInput = true; }
+    }
+
+    [Fact]
+    public void MicrosleepInfoShowsItsPagesInTurnThenLoadsTheDelayedResponsesLevel()
+    {
+        Scene();
+        Engine.AddLevel(1, "Εθνικη-delayed responses", () => { });
+        var info = Add<MicrosleepInfo>(Obj("Info", null, Vector3.zero));
+        info.menu = Obj("Menu", null, Vector3.zero);
+        info.info = Obj("Pages", null, Vector3.zero);
+        info.texts = new[] { Obj("A", info.info, Vector3.zero), Obj("B", info.info, Vector3.zero), Obj("C", info.info, Vector3.zero) };
+        Engine.Step(0.02f);
+        Assert.False(info.info.activeSelf);
+        info.SendMessage("ShowInfo");
+        Assert.Equal(new[] { false, true, true, false, false }, new[] { info.menu, info.info }.Concat(info.texts).Select(g => g.activeSelf));
+        info.SendMessage("ShowNext");
+        info.SendMessage("ShowNext");
+        Assert.Equal(new[] { false, false, true }, info.texts.Select(g => g.activeSelf));
+        try
+        {
+            info.SendMessage("ShowNext");
+            Engine.Step(0.02f);
+            Assert.Equal("Εθνικη-delayed responses", Application.loadedLevelName);
+            Assert.Equal(GameType.Microsleep, Configurations.selectedGameType);
+        }
+        finally { Configurations.selectedGameType = GameType.Normal; }
+    }
+
+    [Fact]
+    public void SafeDistanceIsRedWithACarAheadAndTheAlarmSoundsWhileRed()
+    {
+        Scene();
+        var alarm = Add<CarDistanceOthersAlarm>(Obj("Alarm", null, Vector3.zero));
+        var sound = alarm.AlarmSoundSource = Add<AudioSource>(alarm.gameObject);
+        var box = GameObject.Find("CheckRoadDistanceSafety").GetComponent<Renderer>().material;
+        Engine.Step(0.02f);
+        Assert.Equal(new Color(0, 1, 0, 0.4f), box.color);
+        Object.Instantiate(Resources.Load("OtherCar"), Pos + new Vector3(0, 0, 10), Quaternion.identity);
+        Engine.Run(0.04f);
+        Assert.Equal(new Color(1, 0, 0, 0.4f), box.color);
+        Assert.True(sound.isPlaying);
+        Engine.Run(3);
+        Assert.Equal(new Color(0, 1, 0, 0.4f), box.color);
+        Assert.False(sound.isPlaying);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void StraddlingTwoLanesSoundsWhenEnabledAndCostsTwoAfterThreeSeconds(bool enabled)
+    {
+        Scene();
+        GameObject.Find("_Events").GetComponent<LinesAndFrontControllerSound>().LinesEnabled = enabled;
+        AudioSource.LastClipAtPoint = null;
+        Car.transform.position = new Vector3((LaneX[1] + LaneX[2]) / 2, 0.35f, Pos.z + 20);
+        Engine.Run(0.2f);
+        Assert.Equal(enabled, AudioSource.LastClipAtPoint?.name == "LinesBetween");
+        Engine.Run(2.8f);
+        Assert.Equal(0, N("ΚΙΝΗΣΗ ΜΕΤΑΞΥ 2 ΛΩΡΙΔΩΝ ΚΥΚΛΟΦΟΡΙΑΣ -2"));
+        Engine.Run(0.1f);
+        Assert.Equal(1, N("ΚΙΝΗΣΗ ΜΕΤΑΞΥ 2 ΛΩΡΙΔΩΝ ΚΥΚΛΟΦΟΡΙΑΣ -2"));
+    }
+}
