@@ -39,7 +39,7 @@ public class CarAiCity : MonoBehaviour {
 			StopMovement = false;
 		}
 		if (!StopMovement) {
-			transform.Translate (Vector3.forward * StartedSpeed * Time.deltaTime);
+			transform.Translate (Vector3.forward * SpeedCar * Time.deltaTime);
 		}
 	}
 }

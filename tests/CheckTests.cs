@@ -230,4 +230,70 @@ public class CheckTests
         Engine.Run(0.1f);
         Assert.Equal(1, N("ΚΙΝΗΣΗ ΜΕΤΑΞΥ 2 ΛΩΡΙΔΩΝ ΚΥΚΛΟΦΟΡΙΑΣ -2"));
     }
+
+    [Fact]
+    public void OvertakingOnTheRightCostsTwoAtMostOnceInTwoSeconds()
+    {
+        Scene();
+        var ai = (GameObject)Object.Instantiate(Resources.Load("OtherCar"), Pos + new Vector3(4, 0, 15), Quaternion.identity);
+        Add<CarAICheckUserOverSpeed>(At("Check", 0, 2, ai, -4)).multiplyer = 0.5f;
+        Go();
+        foreach (var (wait, count) in new[] { (3f, 1), (1f, 1), (1.5f, 1), (1f, 2) })
+        {
+            Engine.Run(wait);
+            Assert.Equal(count, N("ΠΡΟΣΠΕΡΑΣΗ ΑΠΟ ΤΑ ΔΕΞΙΑ -2"));
+            if (wait != 1) Car.transform.position = ai.transform.position + new Vector3(-4, 0, -6);
+        }
+    }
+
+    static Text CrashText => GameObject.Find("Canvas").transform.Find("CrashAccident/Text").GetComponent<Text>();
+
+    [Fact]
+    public void SignsCostWhenDrivenThroughAndTheStopCheckEndsTheGame()
+    {
+        Scene();
+        Add<BumbRoad>(At("Bump", 8));
+        Add<NoEntry>(At("NoEntry", 14)).transform.rotation = Quaternion.Euler(0, 180, 0);
+        Add<StopSign>(At("Stop", 20)).transform.rotation = Quaternion.Euler(0, 180, 0);
+        Add<StopCheckSign>(At("StopCheck", 26));
+        Go();
+        Engine.Run(6);
+        Assert.Equal(new[] { "ΚΥΚΛΟΦΟΡΙΑ ΣΤΗΝ ΑΚΡΗ ΤΟΥ ΟΔΟΣΤΡΩΜΑΤΟΣ -2", "ΠΕΡΑΣΕΣ ΑΠΑΓΟΡΕΥΜΕΝΗ ΠΕΡΙΟΧΗ -8", "ΠΑΡΑΒΙΑΣΗ STOP -3", "ΠΑΡΑΒΙΑΣΗ STOP -20" }, P.MinusTexts);
+        Assert.True(CrashText.gameObject.activeInHierarchy);
+        Assert.StartsWith("ΔΕΝ ΣΤΑΜΑΤΗΣΑΤΕ", CrashText.text);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void StoppingAtTheSignsOrFacingAwayFromNoEntryCostsNothing()
+    {
+        Scene();
+        Add<StopSign>(At("Stop", 0, 6)).transform.rotation = Quaternion.Euler(0, 180, 0);
+        Add<StopCheckSign>(At("StopCheck", 0, 6));
+        Add<NoEntry>(At("NoEntry", 14));
+        Go(0);
+        Engine.Run(3.2f);
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(3);
+        Assert.Empty(P.MinusTexts);
+        Assert.False(CrashText.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void StopCheckSignHoldsACityCarWhileThePlayerIsNearAndCostsWhenLeftWithItInside()
+    {
+        Scene();
+        Add<StopCheckSign>(At("StopCheck", -2, 10)).DistanceCheck = 20;
+        var city = Solid("City", Pos + new Vector3(-5, 0, -5));
+        city.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Add<CarAiCity>(city).SpeedCar = 5;
+        Go(0);
+        Engine.Run(1);
+        var held = city.transform.position;
+        Engine.Run(1);
+        Assert.Equal(held, city.transform.position);
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(3);
+        Assert.Equal(new[] { "ΠΑΡΑΒΙΑΣΗ STOP -20" }, P.MinusTexts);
+    }
 }
