@@ -71,6 +71,7 @@ public class DialogueController : MonoBehaviour
             }
             Questions[CurrentQuestion].SetActive(false);
             CurrentQuestion++;
+            ShowQuestion();
             Time.timeScale = 1;
         }
         //Για την ερώτηση για το ακόμα ανοικτό ταξίμετρο στην απόδειξη και την εγγύηση

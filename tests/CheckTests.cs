@@ -296,4 +296,196 @@ public class CheckTests
         Engine.Run(3);
         Assert.Equal(new[] { "ΠΑΡΑΒΙΑΣΗ STOP -20" }, P.MinusTexts);
     }
+
+    [Theory]
+    [InlineData(true, 0, 5)]
+    [InlineData(false, 0, -50)]
+    [InlineData(true, 1, -50)]
+    public void HighwayEntranceScoresOnceTwoSecondsAfterEntry(bool flash, int crashes, int points)
+    {
+        Scene();
+        Add<EventController>(At("Entrance", 6)).EntrerHighway = true;
+        Car.GetComponent<CarDamage>().NumberOfCrashes = crashes;
+        if (flash) Engine.Press(KeyCode.Z);
+        Go();
+        Engine.Run(3);
+        Assert.Equal(0, P.Points);
+        Engine.Run(3);
+        Assert.Equal(points, P.Points);
+    }
+
+    [Theory]
+    [InlineData(true, 50)]
+    [InlineData(false, -50)]
+    public void ExitCheckerScoresShowsItsTextAndFreezesTime(bool correct, int points)
+    {
+        Scene();
+        var exit = Add<EndScenarioExitChecker>(At("Exit", 6));
+        exit.isCorrect = correct;
+        exit.TextShow = "T";
+        Go();
+        Engine.Run(2);
+        Assert.Equal(points, P.Points);
+        Assert.True(exit.WindowTextShow.activeSelf);
+        Assert.Equal("T", exit.WindowTextShow.transform.Find("Text").GetComponent<Text>().text);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void CityFinishAddsTwentyAndEndsTheScenario()
+    {
+        Scene();
+        Add<FinishScenarioCity>(At("Finish", 0));
+        Engine.Step(0.02f);
+        Assert.Equal(20, P.Points);
+        Assert.True(P.FinalScreen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Theory]
+    [InlineData(new[] { 1, 1, 1, 0 }, 1)]
+    [InlineData(new[] { 0, 0, 0, 1 }, -1)]
+    public void TaxiDialogueAsksFourQuestionsInTurnAndEndsThreeSecondsAfterTheLast(int[] answers, int sign)
+    {
+        Scene();
+        var taxi = Add<DialogueController>(Obj("TAXI_DIALOGUE", null, Vector3.zero));
+        taxi.Questions = answers.Select(i => Obj("Q", taxi.gameObject, Vector3.zero)).ToArray();
+        Engine.Step(0.02f);
+        Add<FinishScenarioCity>(At("Finish", 0)).QuestionShow = true;
+        Engine.Step(0.02f);
+        Assert.Equal(0, Time.timeScale);
+        var sums = new[] { 10, 20, 24, 34 };
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal(i, taxi.Questions.ToList().FindIndex(q => q.activeSelf));
+            taxi.SendMessage("CheckAnswer", answers[i]);
+            Assert.Equal(sign * sums[i], P.Points);
+        }
+        Assert.DoesNotContain(taxi.Questions, q => q.activeSelf);
+        Engine.Run(2.9f);
+        Assert.False(P.FinalScreen.activeSelf);
+        Engine.Run(0.2f);
+        Assert.Equal(sign * 34 + 20, P.Points);
+        Assert.True(P.FinalScreen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void TollCrashShowsThePreMessageStoppedInsideAndTheMessageTwentySecondsAfterTheEvent()
+    {
+        Scene();
+        var toll = Add<Diodia_CrashEvent>(At("Toll", 0, 10));
+        toll.CrashOpe = Obj("Crash", null, Vector3.zero);
+        Engine.Step(0.02f);
+        Assert.True(toll.ShowPreMessage.activeSelf);
+        GameObject.Find("_Events").SendMessage("CustomInt", 5);
+        Engine.Run(19.9f, 0.1f);
+        Assert.False(toll.ShowMessage.activeSelf);
+        Engine.Run(0.3f);
+        Assert.True(toll.ShowMessage.activeSelf);
+        Assert.False(toll.CrashOpe.activeSelf);
+    }
+
+    [Fact]
+    public void TollCallOpenRoadClearsTheCrashAndShowsTheMessage()
+    {
+        Scene();
+        var toll = Add<Diodia_CrashEvent>(At("Toll", 30, 10));
+        toll.CrashOpe = Obj("Crash", null, Vector3.zero);
+        Engine.Step(0.02f);
+        Assert.False(toll.ShowPreMessage.activeSelf || toll.ShowMessage.activeSelf);
+        toll.SendMessage("CallOpenRoad");
+        Assert.True(toll.ShowMessage.activeSelf);
+        Assert.False(toll.CrashOpe.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(typeof(CrashSpeedCheck))]
+    [InlineData(typeof(Diodia_CrashEvent))]
+    public void AccidentAndTollRemoveAiCarsAndLetASlowPlayerPass(System.Type type)
+    {
+        Scene();
+        var zone = At("Zone", 8, 6);
+        zone.AddComponent(type);
+        if (zone.GetComponent<CrashSpeedCheck>() is CrashSpeedCheck c) c.EnableOils = true;
+        var ai = Object.Instantiate(Resources.Load("OtherCar"), Pos + new Vector3(0, 0, 8), Quaternion.identity);
+        Go();
+        Engine.Run(3);
+        Assert.False(ai);
+        Assert.Empty(P.MinusTexts);
+        Assert.True(Car.GetComponent<Axles>().frontAxle.leftWheel.grip);
+    }
+
+    [Fact]
+    public void OilAboveSeventyMakesTheBikeSlideAndCrashFiveSecondsLater()
+    {
+        Scene();
+        var axle = Car.GetComponent<Axles>().frontAxle;
+        var bike = Add<BikeTiresSlip>(Car);
+        bike.Tires1 = axle.leftWheel;
+        bike.Tires2 = axle.rightWheel;
+        Car.GetComponent<Drivetrain>().power = 5;
+        Go();
+        Engine.Run(1);
+        Engine.Press(KeyCode.E);
+        for (int i = 0; i < 500 && CM.speed <= 72; i++) Engine.Step(0.02f);
+        Add<CrashSpeedCheck>(At("Oil", 5)).EnableOils = true;
+        Engine.Run(0.5f);
+        Assert.Equal(new[] { "ΠΕΡΑΣΜΑ ΑΠΟ ΑΤΥΧΗΜΑ ΜΕ ΥΠΕΡΒΟΛΙΚΗ ΤΑΧΥΤΗΤΑ -2", "ΠΑΤΗΣΑΤΕ ΛΑΔΙΑ ΚΑΙ ΧΑΣΑΤΕ ΤΟΝ ΕΛΕΝΧΟ ΤΗΣ ΜΗΧΑΝΗΣ -20" }, P.MinusTexts);
+        Assert.False(axle.leftWheel.grip || axle.rightWheel.grip);
+        var window = GameObject.Find("_Events").GetComponent<CrashPlayer>().PlayerIsCrashedWindow;
+        Engine.Run(4.3f);
+        Assert.False(window.activeSelf);
+        Engine.Run(0.4f);
+        Assert.True(window.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    static BikeCityEventsController BikeCity(float dz)
+    {
+        var c = Add<BikeCityEventsController>(At("BikeCity", dz, 6));
+        var light = Add<EDTrafficLight>(Obj("Light", null, Vector3.zero));
+        light.ColliderCars = At("Cars", 300);
+        light.LightGreen1 = Off("Green");
+        light.TimeStayRed = light.TimeStayGreen = 100;
+        c.tRAFFIClIGHT = light.gameObject;
+        Add<Animation>(c.AnimateTruck = Obj("Truck", null, Vector3.zero)).AddState("truck2");
+        c.EndScenarioWrong = Off("Wrong");
+        return c;
+    }
+
+    [Fact]
+    public void BikeStoppedInTheWrongAreaTurnsTheLightGreenThenLosesTenAndEnds()
+    {
+        Scene();
+        var c = BikeCity(0);
+        var light = c.tRAFFIClIGHT.GetComponent<EDTrafficLight>();
+        var truck = c.AnimateTruck.GetComponent<Animation>();
+        Engine.Run(5.9f);
+        Assert.False(light.LightGreen1.activeSelf || truck.isPlaying);
+        Engine.Run(0.3f);
+        Assert.Equal(EDTrafficLight.CurrentStage.Green, light.CurStage);
+        Assert.True(light.LightGreen1.activeSelf && truck.IsPlaying("truck2"));
+        Engine.Run(2.8f);
+        Assert.False(c.EndScenarioWrong.activeSelf);
+        Engine.Run(0.3f);
+        Assert.Equal(1, N("Σταματήσατε σε τυφλό σημειο -10"));
+        Assert.True(c.EndScenarioWrong.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void BikeStoppedOutsideTheAreaThenPassingItGainsTen()
+    {
+        Scene();
+        var c = BikeCity(10);
+        Go(0);
+        Engine.Run(9.5f);
+        Assert.True(c.tRAFFIClIGHT.GetComponent<EDTrafficLight>().LightGreen1.activeSelf);
+        Engine.SetAxis("Vertical", 1);
+        Engine.Run(5);
+        Assert.Equal(1, N("Σταματήσατε σε σωστό σημειο +10"));
+        Assert.Equal(0, N("Σταματήσατε σε τυφλό σημειο -10"));
+        Assert.False(c.EndScenarioWrong.activeSelf);
+    }
 }
