@@ -16,6 +16,7 @@ public class CheckTests
     static T Add<T>(GameObject g) where T : Component => g.AddComponent<T>();
     static GameObject Off(string name) { var g = Obj(name, null, Vector3.zero); g.SetActive(false); return g; }
 
+    static void Clear() { Configurations.InputDelay = 0; Configurations.AllowInput = true; Configurations.selectedGameType = 0; }
     static void Scene() { HighwayScene.Start(); Random.InitState(3); Engine.Step(0.02f); }
     static void Go(float v = 1) { Engine.Press(KeyCode.T); Engine.Step(0.02f); Engine.SetAxis("Vertical", v); }
     // A trigger box on the player's road, dz ahead of it (or under a parent at a local place).
@@ -124,7 +125,7 @@ public class CheckTests
             }
             Assert.True(seen.Count > 5);
         }
-        finally { Configurations.InputDelay = 0; }
+        finally { Clear(); }
     }
 
     [Theory]
@@ -139,12 +140,12 @@ public class CheckTests
         try
         {
             float max = 0;
-            for (int i = 0; i < 400; i++) { Engine.Step(0.1f); max = Mathf.Max(max, v.blurSpread); }
+            for (int i = 0; i < 700; i++) { Engine.Step(0.1f); max = Mathf.Max(max, v.blurSpread); }
             Assert.Equal(delay, Configurations.InputDelay);
             Assert.Equal(intensity, v.intensity);
             Assert.Equal(ceiling, max, 3);
         }
-        finally { Configurations.InputDelay = 0; }
+        finally { Clear(); }
     }
 
     [Fact]
@@ -167,7 +168,7 @@ public class CheckTests
             Assert.False(m.blackScreen.activeSelf);
             Assert.Equal(1, drive.throttle);
         }
-        finally { Configurations.AllowInput = true; }
+        finally { Clear(); }
     }
 
     [Fact]
@@ -193,7 +194,7 @@ public class CheckTests
             Assert.Equal("Εθνικη-delayed responses", Application.loadedLevelName);
             Assert.Equal(GameType.Microsleep, Configurations.selectedGameType);
         }
-        finally { Configurations.selectedGameType = GameType.Normal; }
+        finally { Clear(); }
     }
 
     [Fact]
