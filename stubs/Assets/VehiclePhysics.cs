@@ -84,7 +84,7 @@ public class Drivetrain : MonoBehaviour {
 				pick = i;
 				if (Mathf.Abs (v) < 0.9f * Top (gearRatios [i])) break;
 			}
-			Shift (pick);
+			if (pick > gear || Mathf.Abs (v) < 0.6f * Top (gearRatios [pick])) Shift (pick); // down only well below
 		}
 		float ratio = gearRatios [gear], top = Top (ratio), s = Mathf.Sign (ratio);
 		float drive = changingGear ? 0 : throttle;

@@ -71,7 +71,7 @@ namespace UnityEngine
             for (float t = 0f; t < seconds - 1e-4f; t += dt) Step(dt);
         }
 
-        // One frame: physics, Start and Update, due invokes and coroutines, LateUpdate, end-of-frame destroys.
+        // One frame: Start, physics, Update, due invokes and coroutines, LateUpdate, end-of-frame destroys.
         public static void Step(float dt)
         {
             Frame++;
@@ -81,14 +81,9 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
+            StartNew();
             Physics.Step();
-            var live = Behaviours();
-            foreach (var mb in live)
-                if (!mb.started && Runs(mb))
-                {
-                    mb.started = true;
-                    if (mb.Call("Start") && Return is IEnumerator e) StartCoroutine(mb, e, null);
-                }
+            var live = StartNew();
             foreach (var mb in live) if (mb.started && Runs(mb)) mb.Call("Update");
             foreach (var inv in invokes.ToArray())
             {
@@ -104,6 +99,19 @@ namespace UnityEngine
             foreach (var d in destroys.ToArray())
                 if (d.time <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
             if (pendingLevel.HasValue) { int level = pendingLevel.Value; pendingLevel = null; Load(level); }
+        }
+
+        // Start for the behaviours that have not had it, before physics and again for those physics made.
+        static List<MonoBehaviour> StartNew()
+        {
+            var live = Behaviours();
+            foreach (var mb in live)
+                if (!mb.started && Runs(mb))
+                {
+                    mb.started = true;
+                    if (mb.Call("Start") && Return is IEnumerator e) StartCoroutine(mb, e, null);
+                }
+            return live;
         }
 
         static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabledField && mb.gameObject.activeInHierarchy; }
