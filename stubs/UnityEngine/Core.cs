@@ -9,6 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int count;
+        internal readonly int id = ++count;
         string objectName;
         internal bool destroyed;
 

@@ -73,7 +73,7 @@ namespace UnityEngine
             public Collider col; public Rigidbody rb; public Vector3 c, h, min, max; public Quaternion r; public Vector3[] axes;
         }
 
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 
         static List<Box> Boxes()
         {
@@ -115,24 +115,26 @@ namespace UnityEngine
                 go.transform.position += rb.velocity * Time.deltaTime;
             }
             var boxes = Boxes();
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new List<(Collider, Collider)>();
             var moving = boxes.FindAll(b => b.rb != null);
             foreach (var a in moving)
                 foreach (var b in boxes)
                 {
                     if (a.rb == b.rb && b.rb != null) continue;
-                    if (b.rb != null && a.col.GetHashCode() > b.col.GetHashCode()) continue;
+                    if (b.rb != null && a.col.id > b.col.id) continue;
                     if (Overlap(a, b)) now.Add((a.col, b.col));
                 }
+            var was = new HashSet<(Collider, Collider)>(touching);
+            var still = new HashSet<(Collider, Collider)>(now);
             foreach (var pair in now)
             {
                 bool trigger = pair.Item1.isTrigger || pair.Item2.isTrigger;
-                bool stay = touching.Contains(pair) || touching.Contains((pair.Item2, pair.Item1));
+                bool stay = was.Contains(pair);
                 if (trigger) Send(pair, stay ? "OnTriggerStay" : "OnTriggerEnter");
                 else if (!stay) Send(pair, "OnCollisionEnter");
             }
             foreach (var pair in touching)
-                if (!now.Contains(pair) && !now.Contains((pair.Item2, pair.Item1)) && pair.Item1 && pair.Item2
+                if (!still.Contains(pair) && pair.Item1 && pair.Item2
                     && (pair.Item1.isTrigger || pair.Item2.isTrigger))
                     Send(pair, "OnTriggerExit");
             touching = now;
