@@ -55,8 +55,8 @@ public class iTween : MonoBehaviour {
 	}
 
 	public static void Stop (GameObject target) {
-		foreach (iTween tween in target.GetComponentsInChildren<iTween> ()) {
-			if (tween.gameObject != target || tween.done) continue;
+		foreach (iTween tween in target.GetComponents<iTween> ()) {
+			if (tween.done) continue;
 			tween.done = true;
 			Destroy (tween);
 		}
@@ -87,16 +87,12 @@ public class iTween : MonoBehaviour {
 		return ((b - a) % 360 + 540) % 360 - 180;
 	}
 
-	static float Sqrt (float x) {
-		return (float)System.Math.Sqrt (x);
-	}
-
 	static float Ease (EaseType type, float t) {
 		switch (type) {
 		case EaseType.easeInOutCubic:
 			return t < 0.5f ? 4 * t * t * t : 1 - Mathf.Pow (2 - 2 * t, 3) / 2;
 		case EaseType.easeInOutCirc:
-			return t < 0.5f ? (1 - Sqrt (1 - 4 * t * t)) / 2 : (Sqrt (1 - Mathf.Pow (2 - 2 * t, 2)) + 1) / 2;
+			return t < 0.5f ? (1 - Mathf.Sqrt (1 - 4 * t * t)) / 2 : (Mathf.Sqrt (1 - Mathf.Pow (2 - 2 * t, 2)) + 1) / 2;
 		default:
 			return t;
 		}

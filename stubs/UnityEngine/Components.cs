@@ -14,6 +14,7 @@ namespace UnityEngine
         public Color color = Color.white;
         public Texture mainTexture;
         private Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        internal Renderer owner;
 
         public Material() { }
 
@@ -26,11 +27,9 @@ namespace UnityEngine
             colors = new Dictionary<string, Color>(source.colors);
         }
 
-        // Copy on write, so a material cloned member by member never shares its named colours.
         public void SetColor(string name, Color c)
         {
             if (name == "_Color") { color = c; return; }
-            colors = new Dictionary<string, Color>(colors);
             colors[name] = c;
         }
 
@@ -46,26 +45,17 @@ namespace UnityEngine
     {
         public bool enabled = true;
         internal Material current;
-        internal bool ownsCurrent;
 
-        public Material sharedMaterial
-        {
-            get { return current; }
-            set { current = value; ownsCurrent = false; }
-        }
-
+        // Each renderer gets its own copy the first time its material is asked for, clones included.
         public Material material
         {
             get
             {
-                if (!ownsCurrent || current == null)
-                {
-                    current = current != null ? new Material(current) : new Material();
-                    ownsCurrent = true;
-                }
+                if (current == null || current.owner != this)
+                    current = new Material(current) { owner = this };
                 return current;
             }
-            set { current = value; ownsCurrent = true; }
+            set { current = value; }
         }
     }
 
@@ -75,11 +65,7 @@ namespace UnityEngine
     {
         public float startWidth = 1f;
         public float endWidth = 1f;
-        public Color startColor = Color.white;
-        public Color endColor = Color.white;
         internal List<Vector3> positions = new List<Vector3>();
-
-        public int positionCount { get { return positions.Count; } }
 
         public void SetVertexCount(int count)
         {
@@ -98,26 +84,10 @@ namespace UnityEngine
             positions[index] = position;
         }
 
-        public Vector3 GetPosition(int index)
-        {
-            if (index < 0 || index >= positions.Count)
-            {
-                Debug.LogError("LineRenderer.GetPosition index out of bounds: " + index);
-                return default(Vector3);
-            }
-            return positions[index];
-        }
-
         public void SetWidth(float start, float end)
         {
             startWidth = start;
             endWidth = end;
-        }
-
-        public void SetColors(Color start, Color end)
-        {
-            startColor = start;
-            endColor = end;
         }
     }
 
@@ -130,7 +100,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float farClipPlane = 1000f;
-        public float fieldOfView = 60f;
 
         public static Camera main
         {
@@ -150,10 +119,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
         public bool loop;
-        public bool playOnAwake = true;
-        public bool mute;
         private bool playing;
 
         public static AudioClip LastClipAtPoint { get; set; }
@@ -164,9 +130,7 @@ namespace UnityEngine
 
         public void Stop() { playing = false; }
 
-        public void Pause() { playing = false; }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
         {
@@ -255,12 +219,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool playOnAwake = true;
         public bool enableEmission = true;
-        public float emissionRate = 10f;
-        public float startSpeed = 5f;
-        public float startSize = 1f;
-        public Color startColor = Color.white;
         public bool loop = true;
         public float duration = 5f;
         private bool playing = true;
@@ -312,9 +271,7 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
     }
 
     [Serializable]
@@ -378,13 +335,7 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error", Format(message)); }
         public static void LogError(object message, Object context) { Write("Error", Format(message)); }
 
-        public static void LogException(Exception exception)
-        {
-            Write("Error", exception == null ? "Null" : exception.GetType().Name + ": " + exception.Message);
-        }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
     }
 
     public static class PlayerPrefs
@@ -404,13 +355,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-        public static bool HasKey(string key) { lock (values) return values.ContainsKey(key); }
-        public static void DeleteAll() { lock (values) values.Clear(); }
-        public static void Save() { }
     }
 
     public enum KeyCode

@@ -21,7 +21,7 @@ namespace UnityEngine
         static int? pendingLevel;
         internal static bool BuildingPrefab, Loading;
         internal static object Return;
-        public static int Frame { get; private set; }
+        internal static int Frame { get; private set; }
 
         class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
 
@@ -78,7 +78,6 @@ namespace UnityEngine
             keysDown.Clear();
             keysDown.UnionWith(keysPressed);
             keysPressed.Clear();
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
             StartNew();
@@ -181,10 +180,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, object which)
+        internal static void StopCoroutines(MonoBehaviour owner, string method)
         {
             foreach (var co in coroutines.ToArray())
-                if (co.owner == (object)owner && (which == null || co.method == (which as string) || co.routine == which || co == which))
+                if (co.owner == (object)owner && (method == null || co.method == method))
                     Finish(co);
         }
 
@@ -235,7 +234,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class WaitForEndOfFrame : YieldInstruction { }
     public class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -250,12 +248,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static int frameCount { get { return Engine.Frame; } }
     }
 
     public static class Input
@@ -271,7 +265,6 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static void LoadLevel(int index) { Engine.RequestLevel(index); }
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
-        public static void Quit() { }
     }
 
     public static class Resources

@@ -42,11 +42,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public Vector3 centerOfMass;
         public float mass = 1f;
         public bool isKinematic;
-        public bool useGravity = true;
     }
 
     public class Collision
