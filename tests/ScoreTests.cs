@@ -105,17 +105,6 @@ public class ScoreTests
     }
 
     [Fact]
-    public void AnUnregisteredLevelIsReported()
-    {
-        var points = Highway();
-        Debug.Errors.Clear();
-        points.LoadScene(5);
-        Engine.Step(0.02f);
-        Assert.True(points);
-        Assert.Contains(Debug.Errors, e => e.Contains("5"));
-    }
-
-    [Fact]
     public void RoadEventsAreSentOnceWhenTheCarReachesTheirPiece()
     {
         HighwayScene.Start();

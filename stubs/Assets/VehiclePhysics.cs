@@ -27,7 +27,6 @@ public class Axle {
 
 public class Axles : MonoBehaviour {
 	public Axle frontAxle = new Axle ();
-	public Axle rearAxle = new Axle ();
 	public float turnRate = 2f; // degrees a second per m/s of speed at full lock
 
 	void Update () {

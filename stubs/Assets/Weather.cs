@@ -1,6 +1,5 @@
 // Stand-in for the weather package's particle element base (of DustElement): no weather simulated;
-// it initialises once, finds the scene's Light as SunLight when none is set, and fades its
-// ParticleSystem in or out by turning emission on or off.
+// it initialises once and finds the scene's Light as SunLight when none is set.
 using UnityEngine;
 
 public class WeatherElement_LegacyParticle : MonoBehaviour {
@@ -22,14 +21,8 @@ public class WeatherElement_LegacyParticle : MonoBehaviour {
 	}
 
 	public virtual void Transition (bool fadeIn) {
-		ParticleSystem ps = GetComponent<ParticleSystem> ();
-		if (ps == null) return;
-		ps.enableEmission = fadeIn;
-		if (fadeIn) ps.Play ();
 	}
 
 	public virtual void Reset () {
-		ParticleSystem ps = GetComponent<ParticleSystem> ();
-		if (ps != null) ps.Stop ();
 	}
 }

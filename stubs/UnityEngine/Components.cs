@@ -94,7 +94,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
     }
 
     public class Camera : Behaviour
@@ -117,9 +116,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
         private bool playing;
 
         public static AudioClip LastClipAtPoint { get; set; }
@@ -129,8 +125,6 @@ namespace UnityEngine
         public void Play() { playing = true; }
 
         public void Stop() { playing = false; }
-
-
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
         {
@@ -148,9 +142,6 @@ namespace UnityEngine
     public class AnimationState
     {
         public string name;
-        public float speed = 1f;
-        public float time;
-        public bool enabled;
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -191,28 +182,12 @@ namespace UnityEngine
         public bool Play(string name)
         {
             playing = name;
-            AnimationState found = null;
-            foreach (AnimationState s in states)
-            {
-                s.enabled = s.name == name;
-                if (s.enabled) { s.time = 0f; found = s; }
-            }
-            return found != null;
+            return this[name] != null;
         }
 
         public void CrossFade(string name, float fadeLength = 0.3f) { Play(name); }
 
         public bool IsPlaying(string name) { return playing != null && playing == name; }
-
-        public void Stop()
-        {
-            playing = null;
-            foreach (AnimationState s in states)
-            {
-                s.enabled = false;
-                s.time = 0f;
-            }
-        }
 
         public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
     }
@@ -220,8 +195,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        public bool loop = true;
-        public float duration = 5f;
         private bool playing = true;
 
         public bool isPlaying { get { return playing; } }
@@ -241,8 +214,6 @@ namespace UnityEngine
             foreach (ParticleSystem ps in Systems(withChildren)) ps.playing = false;
         }
 
-        public void Clear(bool withChildren = true) { }
-
         public bool IsAlive(bool withChildren = true)
         {
             foreach (ParticleSystem ps in Systems(withChildren))
@@ -257,13 +228,6 @@ namespace UnityEngine
         public float motorTorque;
         public float brakeTorque;
         public float radius = 0.5f;
-        public float rpm;
-
-        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
-        {
-            pos = transform.position;
-            quat = transform.rotation;
-        }
     }
 
     public static class Gizmos
@@ -275,16 +239,12 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public class GUIStyle
-    {
-        public int fontSize;
-    }
+    public class GUIStyle { }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -293,10 +253,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type type0;
-        public Type type1;
-        public RequireComponent(Type requiredComponent) { type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { type0 = requiredComponent; type1 = requiredComponent2; }
+        public RequireComponent(Type requiredComponent) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -305,37 +262,21 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
-
-
-
-
 
     public static class Debug
     {
-        public static List<string> Errors { get; } = new List<string>();
-
         private static string Format(object message) { return message == null ? "Null" : message.ToString(); }
 
         private static void Write(string kind, string text)
         {
-            lock (Errors)
-            {
-                if (kind == "Error") Errors.Add(text);
-                Console.Error.WriteLine("[" + kind + "] " + text);
-            }
+            Console.Error.WriteLine("[" + kind + "] " + text);
         }
 
         public static void Log(object message) { Write("Log", Format(message)); }
-        public static void Log(object message, Object context) { Write("Log", Format(message)); }
         public static void LogWarning(object message) { Write("Warning", Format(message)); }
-        public static void LogWarning(object message, Object context) { Write("Warning", Format(message)); }
         public static void LogError(object message) { Write("Error", Format(message)); }
-        public static void LogError(object message, Object context) { Write("Error", Format(message)); }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f, bool depthTest = true) { }
     }
 
     public static class PlayerPrefs
@@ -359,13 +300,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow,
-        F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        LeftShift, RightShift, LeftControl, RightControl,
-        Mouse0, Mouse1, Mouse2
+        Alpha1, Alpha2, Alpha3, B, C, E, H, I, L, Q, T, V, X, Z
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -62,7 +62,6 @@ namespace UnityEngine
         }
 
         public static void Press(KeyCode key) { keysPressed.Add(key.ToString().ToLowerInvariant()); }
-        public static void Press(string key) { keysPressed.Add(key.ToLowerInvariant()); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
         // Runs frames of dt until `seconds` of unscaled time have passed.
@@ -164,11 +163,11 @@ namespace UnityEngine
         }
         internal static void CancelInvokes(MonoBehaviour owner, string method)
         {
-            invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
         }
         internal static bool IsInvoking(MonoBehaviour owner, string method)
         {
-            return invokes.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
+            return invokes.Exists(i => i.owner == (object)owner && i.method == method);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)

@@ -18,13 +18,12 @@ namespace UnityEngine
                 return null;
             }
         }
-        internal virtual Vector3 Center { get { return Vector3.zero; } }
         internal virtual Vector3 Size { get { return Vector3.one; } }
 
         // The world box: centre, rotation and half extents.
         internal void World(out Vector3 c, out Quaternion r, out Vector3 h)
         {
-            c = transform.TransformPoint(Center);
+            c = transform.position;
             r = transform.rotation;
             var s = transform.lossyScale;
             h = new Vector3(Mathf.Abs(Size.x * s.x), Mathf.Abs(Size.y * s.y), Mathf.Abs(Size.z * s.z)) * 0.5f;
@@ -33,9 +32,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
-        internal override Vector3 Center { get { return center; } }
         internal override Vector3 Size { get { return size; } }
     }
 
@@ -50,9 +47,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public struct RaycastHit
@@ -60,8 +54,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -221,7 +213,6 @@ namespace UnityEngine
             return hit.collider != null;
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return Cast(origin, direction, 0f, out _, Mathf.Infinity); }
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(origin, direction, 0f, out _, maxDistance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(origin, direction, 0f, out hitInfo, Mathf.Infinity); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Cast(origin, direction, 0f, out hitInfo, maxDistance); }
