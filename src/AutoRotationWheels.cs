@@ -20,10 +20,10 @@ public class AutoRotationWheels : MonoBehaviour {
 
 		}
 		if(Yaxis){
-			transform.localEulerAngles += new Vector3(transform.localEulerAngles.x, SpeedToRotate, transform.localEulerAngles.z);
+			transform.localEulerAngles += new Vector3(0, SpeedToRotate, 0);
 		}
 		if(Zaxis){
-			transform.localEulerAngles += new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, SpeedToRotate);
+			transform.localEulerAngles += new Vector3(0, 0, SpeedToRotate);
 		}
 	}
 }

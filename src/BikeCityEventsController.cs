@@ -34,7 +34,7 @@ public class BikeCityEventsController : MonoBehaviour {
 		if (Player != null) {
 			CountDistance = Vector3.Distance (transform.position, Player.transform.position);
 		}
-		if (CountDistance < 18 && Player.GetComponent<CarManager> ().SpeedC == 0 && !animationPlayed) {
+		if (Player != null && CountDistance < 18 && Player.GetComponent<CarManager> ().SpeedC == 0 && !animationPlayed && !IsInvoking ("StartAnimation")) {
 			Invoke ("StartAnimation",6f);
 		}
 		if (PLayerIsWrongArea) {
@@ -56,6 +56,7 @@ public class BikeCityEventsController : MonoBehaviour {
 			if(!PLayerStoppedIsWrongArea){
 				GameObject.Find ("_Events").GetComponent<Playerpoints> ().AddPoints (10, "Σταματήσατε σε σωστό σημειο");
 			}
+			PLayerIsWrongArea = false;
 		}
 	}
 

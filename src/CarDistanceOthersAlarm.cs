@@ -12,7 +12,8 @@ public class CarDistanceOthersAlarm : MonoBehaviour {
 
 	void Update () {
 		if (Checker.GetComponent<Renderer> ().material.color == new Color (1, 0, 0, Checker.GetComponent<SafeDistance> ().AlphaColor)) {
-			AlarmSoundSource.Play ();
+			if (!AlarmSoundSource.isPlaying)
+				AlarmSoundSource.Play ();
 
 		} else {
 			AlarmSoundSource.Stop ();

@@ -360,7 +360,10 @@ public class CarManager : MonoBehaviour {
 		if (Alarm == false) {
 			StopCoroutine ("TurnOnLeftFlashCoroutine");
 			StopCoroutine ("TurnOnRightFlashCoroutine");
+			bool left = FlashLeft, right = FlashRight;
 			TurnOnAlarm ();
+			FlashLeft = left;
+			FlashRight = right;
 
 		} else {
 			TurnOffAlarm ();
@@ -802,6 +805,10 @@ public class CarManager : MonoBehaviour {
 					MyUIController.UIController.SendMessage ("EnableSecondWindow");
 					MyDriveTrain.enabled = false;
 					GetComponent<CarManager> ().enabled = false;
+					CancelInvoke ("EngineStayOpenError");
+					CancelInvoke ("StopCarAlarm");
+					CancelInvoke ("RainLightOff");
+					CancelInvoke ("DriveOn3rdlane");
 					if (MyLane != LanesScript.Lane.EmergencyLane) {
 						
 						PointEvent.RemovePoints (10, "ΣΤΑΜΑΤΗΣΕΣ ΠΑΡΑΝΟΜΑ");

@@ -76,8 +76,8 @@ public class CheckAI : MonoBehaviour {
 		} else {
 			if (transform.parent.GetComponent<CarAi> ().curSpeed < InitialSpeed && ColliderOther.Count == 0) {
 				Acceration = false;
-				transform.parent.GetComponent<CarAi> ().curSpeed -= 5f * Time.deltaTime;
-				transform.parent.GetComponent<CarAi> ().speed -= 5f * Time.deltaTime;
+				transform.parent.GetComponent<CarAi> ().curSpeed += 5f * Time.deltaTime;
+				transform.parent.GetComponent<CarAi> ().speed += 5f * Time.deltaTime;
 			}
 		}
 

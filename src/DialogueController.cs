@@ -39,8 +39,8 @@ public class DialogueController : MonoBehaviour
 
             Questions[CurrentQuestion].SetActive(false);
             CurrentQuestion++;
-            ShowQuestion();
             Time.timeScale = 1;
+            ShowQuestion();
         }
         //Για την ερώτηση για τον επιβάτη και τη ζώνη
         else if (CurrentQuestion == 1)
@@ -55,8 +55,8 @@ public class DialogueController : MonoBehaviour
             }
             Questions[CurrentQuestion].SetActive(false);
             CurrentQuestion++;
-            ShowQuestion();
             Time.timeScale = 1;
+            ShowQuestion();
         }
         //Για την ερώτηση για το κάπνισμα στο αμάξι
         else if (CurrentQuestion == 2)
@@ -71,8 +71,8 @@ public class DialogueController : MonoBehaviour
             }
             Questions[CurrentQuestion].SetActive(false);
             CurrentQuestion++;
-            ShowQuestion();
             Time.timeScale = 1;
+            ShowQuestion();
         }
         //Για την ερώτηση για το ακόμα ανοικτό ταξίμετρο στην απόδειξη και την εγγύηση
         else if (CurrentQuestion == 3)
@@ -86,6 +86,7 @@ public class DialogueController : MonoBehaviour
                 GameObject.Find("_Events").GetComponent<Playerpoints>().RemovePoints(10, "ΛΑΘΟΣ! ΠΑΝΤΑ ΠΡΕΠΕΙ ΝΑ ΚΟΒΕΤΕ ΑΠΟΔΕΙΞΗ");
             }
             Questions[CurrentQuestion].SetActive(false);
+            Time.timeScale = 1;
             Invoke("DelayEndScenario", 3);
         }
 

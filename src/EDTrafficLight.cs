@@ -45,11 +45,13 @@ public class EDTrafficLight : MonoBehaviour
 
     public void CallGreen()
     {
+        StopAllCoroutines();
         StartCoroutine(GreenLightCarOnCall());
     }
 
 	public void CallRed()
 	{
+		StopAllCoroutines ();
 		StartCoroutine (RedLightCarOnCall ());
 	}
 	//For green traffic lights

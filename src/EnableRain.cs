@@ -13,6 +13,10 @@ public class EnableRain : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         Invoke("DisableEffets", 1);
+        if(EnableOnStart)
+        {
+            EnableAfterTimeV();
+        }
         if(EnableAfterTime)
         {
             Invoke("EnableAfterTimeV", TimeToStart);
@@ -22,6 +26,8 @@ public class EnableRain : MonoBehaviour {
 
     public void DisableEffets()
     {
+        if (RainIsOn)
+            return;
         Rain.SetActive(false);
         Thunder.SetActive(false);
     }

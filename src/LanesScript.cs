@@ -142,6 +142,7 @@ public class LanesScript : MonoBehaviour {
                             if (car)
                             {
                                 car.transform.eulerAngles = new Vector3(transform.parent.parent.transform.eulerAngles.x, OppoFloat - 180, transform.parent.parent.transform.eulerAngles.z);
+                                car.GetComponent<CarAi>().Opposide = true;
                             }
 
                         }

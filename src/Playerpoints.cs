@@ -224,7 +224,7 @@ public class Playerpoints : MonoBehaviour
 
         if (EachEventDescription.Contains(EventText))
         {
-            EachEventPoints[EachEventDescription.IndexOf(EventText)] = EachEventPoints[EachEventDescription.IndexOf(EventText)] - penalty;
+            EachEventPoints[EachEventDescription.IndexOf(EventText)] = EachEventPoints[EachEventDescription.IndexOf(EventText)] + penalty;
         }
         else
         {

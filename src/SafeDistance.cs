@@ -45,6 +45,9 @@ public class SafeDistance : MonoBehaviour
         else
         {
             FrontOccupite = false;
+            CancelInvoke("KeepingSafeDistance");
+            if (!IsInvoking("NotKeepingSafeDistance"))
+                InvokeRepeating("NotKeepingSafeDistance", 60, 60);
             gameObject.GetComponent<Renderer>().material.color = new Color(0.0f, 1.0f, 0.0f, AlphaColor);
         }
     }

@@ -37,12 +37,15 @@ public class SeatBelt : MonoBehaviour
                     GameObject.Find("_Events").GetComponent<Playerpoints>().RemovePoints(10, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΚΡΑΝΟΣ");
                 }
 
-                if(GameObject.FindGameObjectWithTag("Player").GetComponent<CarManager>().SpeedC > 10 & SeatbeltIsOn == true)
+                else if(GameObject.FindGameObjectWithTag("Player").GetComponent<CarManager>().SpeedC > 10 & SeatbeltIsOn == true)
                 {
                     CheckFinished = true;
                     WindowErroSeat.SetActive(true);
                     Time.timeScale = 0;
+                    if (!motoError)
                     GameObject.Find("_Events").GetComponent<Playerpoints>().RemovePoints(10, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΖΩΝΗ ΑΣΦΑΛΕΙΑΣ");
+                    else
+                    GameObject.Find("_Events").GetComponent<Playerpoints>().RemovePoints(10, "ΟΔΗΓΗΣΗ ΧΩΡΙΣ ΚΡΑΝΟΣ");
                 } 
             }
 

@@ -14,7 +14,7 @@ public class SelectCamera : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         ChangeCam(0);
-        StartRotHeadCam = cam[0].transform.eulerAngles;
+        StartRotHeadCam = cam[0].transform.localEulerAngles;
 
 	
 	}
@@ -88,16 +88,16 @@ public class SelectCamera : MonoBehaviour {
             HeadIsIn = true;
             iTween.Stop(cam[0].gameObject);
 
-            iTween.MoveTo(cam[0].gameObject, iTween.Hash("position", PosHeadOut.transform.localPosition, "time", 1, "easytype", iTween.EaseType.easeInOutCubic, "islocal", true));
-            iTween.RotateTo(cam[0].gameObject, iTween.Hash("rotation", PosHeadOut.transform.localEulerAngles, "time", 1, "easytype", iTween.EaseType.easeInOutCubic, "islocal", true));
+            iTween.MoveTo(cam[0].gameObject, iTween.Hash("position", PosHeadOut.transform.localPosition, "time", 1, "easetype", iTween.EaseType.easeInOutCubic, "islocal", true));
+            iTween.RotateTo(cam[0].gameObject, iTween.Hash("rotation", PosHeadOut.transform.localEulerAngles, "time", 1, "easetype", iTween.EaseType.easeInOutCubic, "islocal", true));
         }
         else
         {
 
             HeadIsOut = true;
             iTween.Stop(cam[0].gameObject);
-            iTween.MoveTo(cam[0].gameObject, iTween.Hash("position", StartPosHeadCam, "time", 1, "easytype", iTween.EaseType.easeInOutCubic, "islocal", true));
-            iTween.RotateTo(cam[0].gameObject, iTween.Hash("rotation", StartRotHeadCam, "time", 1, "easytype", iTween.EaseType.easeInOutCubic, "islocal", true));
+            iTween.MoveTo(cam[0].gameObject, iTween.Hash("position", StartPosHeadCam, "time", 1, "easetype", iTween.EaseType.easeInOutCubic, "islocal", true));
+            iTween.RotateTo(cam[0].gameObject, iTween.Hash("rotation", StartRotHeadCam, "time", 1, "easetype", iTween.EaseType.easeInOutCubic, "islocal", true));
         
         }
     

@@ -101,7 +101,7 @@ public class SpawnCarsCustom : MonoBehaviour {
 			}
 
 			tempCar.GetComponent<CarAi>().CustomCarSpawn=true;
-			tempCar.GetComponent<CarAi>().CarLane=tempCar.GetComponent<CarAi>().CarLane;
+			tempCar.GetComponent<CarAi>().CarLane=(LanesScript.Lane)MyLane;
 			tempCar.GetComponent<CarAi>().CurrentRoad=GameObject.Find("1");
 			tempCar.GetComponent<CarAi>().CurrentLane=this.CurrentLane;
 			tempCar.GetComponent<CarAi>().speed=-tempCar.GetComponent<CarAi>().speed;

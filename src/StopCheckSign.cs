@@ -43,6 +43,7 @@ public class StopCheckSign : MonoBehaviour {
         if (Other.tag == "Player")
         {
             Other.GetComponent<CarManager>().IsNearStop = false; 
+            CarIsStopped = false;
         
         }
 	}

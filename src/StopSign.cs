@@ -41,6 +41,7 @@ public class StopSign : MonoBehaviour
             }
             
             timeStill = 0;
+            CarIn = false;
         }
     }
 }

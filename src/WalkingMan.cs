@@ -63,7 +63,7 @@ public class WalkingMan : MonoBehaviour {
     }
 
     public void Turn() {
-        gameObject.transform.Rotate(0, gameObject.transform.rotation.y + 180, 0);
+        gameObject.transform.Rotate(0, 180, 0);
         Going = !Going;
     }
 }

@@ -151,8 +151,10 @@ public class pedestrianLane : MonoBehaviour
 					}
 				
 					if (yes2) {
-						for (int n = 0; n < 2; n ++)
+						for (int n = 0; n < 2; n ++) {
 							ratio2 = Mathf.Abs(cb[i].GetVelocity(0.9f).magnitude / cb[prv[0]].GetVelocity(ratio2).magnitude);
+							ratio2 = Mathf.Clamp(ratio2, 0f, 1f);
+						}
 						// m2 mirrors a point of the neighbouring curve through this end in the
 						// same way.
 						wp[i].m2.position = wp[i].endBez.position + (wp[i].endBez.position - cb[prv[0]].GetPosition(ratio2));

@@ -133,6 +133,7 @@ public class wheelAI : MonoBehaviour
 			if (laneTime > laneChangeTime) 
 				if (!Physics.Raycast(transform.position, (-cLaneVec + transform.forward * 2f) * laneSide, wLane * 1.4f) && !Physics.Raycast(transform.position, (-cLaneVec - transform.forward * 2f) * laneSide, wLane * 1.4f)) {
 					laneChangeTime = Random.Range(5f,20f);
+					laneTime = 0f;
 					laneSide *= -1;
 				}	
 		}
@@ -150,7 +151,7 @@ public class wheelAI : MonoBehaviour
 		
 		// Projection onto the segment advances the pair past its end, or steps it back when the
 		// car is behind its start.
-		distCovered = Vector3.Dot(dirVec, laneVec);
+		distCovered = Vector3.Dot(dirVec, laneVec.normalized);
 		
 		if (distCovered > laneVecM) {
 			parameterL = parameter;
@@ -222,7 +223,7 @@ public class wheelAI : MonoBehaviour
 					
 					wheel[i].motorTorque = moveForward;
 					
-					if (GetComponent<Rigidbody>().velocity.magnitude > 0f) {
+					if (stopFactor > 0f) {
 					
 						wheel[i].brakeTorque = stopFactor;
 					} else if (GetComponent<Rigidbody>().velocity.magnitude > maxSpeed * 0.2f) {

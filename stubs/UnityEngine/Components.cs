@@ -117,12 +117,16 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         private bool playing;
+        private float startedAt;
 
         public static AudioClip LastClipAtPoint { get; set; }
 
         public bool isPlaying { get { return playing; } }
 
-        public void Play() { playing = true; }
+        // Seconds played since the last Play.
+        public float time { get { return playing ? Time.time - startedAt : 0f; } }
+
+        public void Play() { playing = true; startedAt = Time.time; }
 
         public void Stop() { playing = false; }
 

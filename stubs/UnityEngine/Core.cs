@@ -334,6 +334,7 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, Engine.Return as IEnumerator, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
         public static void print(object message) { Debug.Log(message); }
     }
