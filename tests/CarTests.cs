@@ -365,6 +365,9 @@ public class CarTests
         Assert.True(MyUIController.UIController.SecondWindow.activeSelf);
         Assert.False(car.enabled || car.GetComponent<Drivetrain>().enabled);
         Assert.Equal(1, Count(text));
+        int n = N;
+        Engine.Run(12, 1);
+        Assert.DoesNotContain(Since(n), t => t.StartsWith("ΔΕΝ ΕΝΕΡΓΟΠΟΙΗΣΑΤΕ") || t.StartsWith("ΜΗ ΚΛΕΙΣΙΜΟ"));
         car.SendMessage("IncreaseFuelLoss");
         Assert.True(car.enabled && car.GetComponent<Drivetrain>().enabled);
         Assert.Equal(200, car.Multi);

@@ -210,7 +210,9 @@ public class CheckTests
         Engine.Run(0.04f);
         Assert.Equal(new Color(1, 0, 0, 0.4f), box.color);
         Assert.True(sound.isPlaying);
-        Engine.Run(3);
+        Engine.Run(0.5f);
+        Assert.True(sound.time > 0.4f);
+        Engine.Run(2.5f);
         Assert.Equal(new Color(0, 1, 0, 0.4f), box.color);
         Assert.False(sound.isPlaying);
     }
@@ -266,9 +268,10 @@ public class CheckTests
     }
 
     [Fact]
-    public void StoppingAtTheSignsOrFacingAwayFromNoEntryCostsNothing()
+    public void StoppingAtTheSignsOrFacingAwayFromNoEntryCostsNothingAndALaterPassIsJudgedAlone()
     {
         Scene();
+        var at = Pos;
         Add<StopSign>(At("Stop", 0, 6)).transform.rotation = Quaternion.Euler(0, 180, 0);
         Add<StopCheckSign>(At("StopCheck", 0, 6));
         Add<NoEntry>(At("NoEntry", 14));
@@ -278,6 +281,10 @@ public class CheckTests
         Engine.Run(3);
         Assert.Empty(P.MinusTexts);
         Assert.False(CrashText.gameObject.activeInHierarchy);
+        Car.transform.position = at - new Vector3(8, 0, 0);
+        Car.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Engine.Run(3);
+        Assert.Equal(new[] { "ΠΑΡΑΒΙΑΣΗ STOP -20" }, P.MinusTexts.Where(t => t.Contains("STOP")));
     }
 
     [Fact]
@@ -359,6 +366,7 @@ public class CheckTests
         for (int i = 0; i < 4; i++)
         {
             Assert.Equal(i, taxi.Questions.ToList().FindIndex(q => q.activeSelf));
+            Assert.Equal(0, Time.timeScale);
             taxi.SendMessage("CheckAnswer", answers[i]);
             Assert.Equal(sign * sums[i], P.Points);
         }
@@ -480,11 +488,30 @@ public class CheckTests
     {
         Scene();
         var c = BikeCity(10);
+        var light = c.tRAFFIClIGHT.GetComponent<EDTrafficLight>();
+        light.TimeStayGreen = 2;
+        light.TimeStayRed = 5;
         Go(0);
-        Engine.Run(9.5f);
-        Assert.True(c.tRAFFIClIGHT.GetComponent<EDTrafficLight>().LightGreen1.activeSelf);
+        Engine.Run(7);
+        Assert.True(light.LightGreen1.activeSelf);
+        Engine.Run(2.5f);
+        Assert.Equal(EDTrafficLight.CurrentStage.Orange, light.CurStage);
         Engine.SetAxis("Vertical", 1);
         Engine.Run(5);
+        Assert.Equal(1, N("Σταματήσατε σε σωστό σημειο +10"));
+        Assert.Equal(0, N("Σταματήσατε σε τυφλό σημειο -10"));
+        Assert.False(c.EndScenarioWrong.activeSelf);
+    }
+
+    [Fact]
+    public void BikeDrivenThroughTheAreaThenStoppedBeyondItGainsTen()
+    {
+        Scene();
+        var c = BikeCity(6);
+        Go();
+        Engine.Run(2.5f);
+        Engine.SetAxis("Vertical", -1);
+        Engine.Run(10);
         Assert.Equal(1, N("Σταματήσατε σε σωστό σημειο +10"));
         Assert.Equal(0, N("Σταματήσατε σε τυφλό σημειο -10"));
         Assert.False(c.EndScenarioWrong.activeSelf);

@@ -46,7 +46,9 @@ public class WorldTests
     {
         Random.InitState(2);
         HighwayScene.Start();
-        Run(1.2f, 0.05f);
+        Run(0.05f, 0.05f);
+        foreach (var p in RoadManager.MyRoad.Roads) p.transform.Rotate(0, 90, 0);
+        Run(1.15f, 0.05f);
         var cars = Object.FindObjectsOfType(typeof(CarAi)).Cast<CarAi>().ToList();
         Assert.NotEmpty(cars);
         foreach (var c in cars)
@@ -55,6 +57,7 @@ public class WorldTests
             Assert.Equal(lane.MyLane, c.CarLane);
             Assert.True(c.name == "OtherCar(Clone)" || c.CarLane != Lane.Lane1 && (c.name == "OtherCarTruck(Clone)" || c.CarLane == Lane.Lane3));
             Assert.Equal(lane.transform.parent.name == "LeftPart" ? 180 : 0, Vector3.Angle(c.transform.forward, lane.transform.parent.parent.forward), 1);
+            Assert.Equal(lane.transform.parent.name == "LeftPart", c.Opposide);
         }
     }
 
@@ -177,15 +180,15 @@ public class WorldTests
         Random.InitState(3);
         Level(() =>
         {
-            var pts = new[] { V(0, 0, 0), V(0, 0, 30), V(30, 0, 60) }.Select(p => O("W", null, p).transform).ToArray();
+            var pts = new[] { V(0, 0, 0), V(0, 0, 30), V(30, 0, 60), V(30, 0, 66) }.Select(p => O("W", null, p).transform).ToArray();
             var empty = Engine.Prefab(() => O("Empty"));
             var go = O("Lanes");
             lane = go.AddComponent<laneC>();
             lane.emptyPrefab = lane.midPrefab = empty;
-            lane.wp = new[] { 0, 1 }.Select(i => new Waypoints(pts[i], null, null, pts[i + 1], -1, -1)).ToArray();
+            lane.wp = new[] { 0, 1, 2 }.Select(i => new Waypoints(pts[i], null, null, pts[i + 1], -1, -1)).ToArray();
             ped = go.AddComponent<pedestrianLane>();
             ped.emptyPrefab = ped.midPrefab = ped.HumanPrefab = empty;
-            ped.wp = new[] { 0, 1 }.Select(i => new Waypoints(pts[i], null, null, pts[i + 1], i, i + 1)).ToArray();
+            ped.wp = new[] { 0, 1, 2 }.Select(i => new Waypoints(pts[i], null, null, pts[i + 1], i, i + 1)).ToArray();
             ped.roadCrossingIndicator = pts[0];
             ped.crossTime = 1e9f;
             var d = go.AddComponent<DistributeCarsPeople>();
@@ -202,29 +205,41 @@ public class WorldTests
             t.lightObjects = new[] { 0, 1, 2 }.Select(i => O("Lamp", t.gameObject).transform).ToArray();
             Box(O("Stop", t.gameObject, V(0, 0.75f, -5)), V(6, 1.5f, 10), true);
         });
-        wheelAI w = null; float brake = 0;
+        wheelAI w = null; var brakes = new HashSet<float>(); int way = -1; float pl = 0; bool back = false;
         void Drive(float s)
         {
             for (float t = 0; t < s; t += 0.05f, Engine.Step(0.05f))
-                if (w = (wheelAI)Object.FindObjectOfType(typeof(wheelAI))) brake = Mathf.Max(brake, w.wheel[2].brakeTorque);
+                if (w = (wheelAI)Object.FindObjectOfType(typeof(wheelAI)))
+                {
+                    brakes.Add(w.wheel[2].brakeTorque);
+                    back |= w.currentWay == way && w.parameterL < pl;
+                    way = w.currentWay; pl = w.parameterL;
+                }
         }
         float Off(CubicBezier[] cs, Vector3 at) { return cs.Min(c => Enumerable.Range(0, 101).Min(k => Vector3.Distance(c.GetPosition(k / 100f), at))); }
         Drive(0.5f);
         var humans = ped.transform.Cast<Transform>().Select(h => h.position).ToList();
         Drive(4);
         Assert.Equal(0, w.currentWay);
-        Assert.Equal(2 * w.maxTorque, brake);
+        Assert.Equal(2 * w.maxTorque, brakes.Max());
         Assert.InRange(w.transform.position.z, 20, 25);
         Drive(4);
         Assert.Equal(1, w.currentWay);
+        Assert.Contains(10, brakes);
         Assert.InRange(Off(lane.cb, w.transform.position - V(0, 2, 0)), 0, 2);
-        for (int i = 0; i < 2; i++) Assert.True(lane.cb[i].midPoint1 == ped.cb[i].midPoint1 && lane.cb[i].midPoint2 == ped.cb[i].midPoint2);
+        Assert.False(back);
+        for (int i = 0; i < 3; i++) Assert.True(lane.cb[i].midPoint1 == ped.cb[i].midPoint1 && lane.cb[i].midPoint2 == ped.cb[i].midPoint2);
         for (int i = 0; i < 3; i++)
         {
             var h = ped.transform.GetChild(i).position;
             Assert.InRange(Vector3.Distance(h, humans[i]), 0.01f, 2);
             Assert.InRange(Off(ped.cb, h), 0, 3);
         }
+        foreach (var p in lane.wp) { p.doubleLane = true; p.laneWidth = 3; }
+        int flips = 0;
+        for (float side = w.laneSide, t = 0; t < 25; t += 0.05f, Engine.Step(0.05f))
+            if (w.laneSide != side) { flips++; side = w.laneSide; }
+        Assert.InRange(flips, 1, 8);
     }
 
     [Fact]
@@ -258,6 +273,8 @@ public class WorldTests
         player.transform.position = V(-1, 0, -2);
         Run(0.5f, 0.05f);
         Assert.Equal("IdleRunOpen-3", Seen());
+        Run(1.5f, 0.05f);
+        Assert.Equal(0, Vector3.Angle(man.transform.forward, Vector3.forward), 2);
     }
 
     [Fact]
@@ -275,6 +292,10 @@ public class WorldTests
         (cs.Car2Dashboard = O("Dash")).SetActive(false);
         var sc = sel.AddComponent<SelectCamera>();
         sc.cam = new[] { Cam(true), Cam(true), Cam(true) };
+        var truck = O("Truck");
+        truck.transform.Rotate(0, 90, 0);
+        sc.cam[0].transform.SetParent(truck.transform, false);
+        sc.IsTruck = true;
         var map = O("Map", null, V(0, 50, 0)).AddComponent<FollowCarPosMap>();
         string Cams() { return On(sc.cam.Select(c => c.enabled)); }
         Engine.Step(0.1f);
@@ -284,6 +305,8 @@ public class WorldTests
         var cams = new[] { sw.MenuCam, sw.CarCam1, sw.CarCam2 };
         Assert.Equal("001001", On(cams.Select(c => c.enabled).Concat(cams.Select(c => c.GetComponent<AudioListener>().enabled))));
         Assert.True(car.GetComponent<CarManager>().enabled && car.GetComponent<Drivetrain>().enabled && cs.Car2Dashboard.activeSelf);
+        Engine.Run(1.1f, 0.1f);
+        Assert.True(sc.cam[0].transform.localRotation == Quaternion.identity);
     }
 
     [Fact]
@@ -310,8 +333,12 @@ public class WorldTests
             cog.AddComponent<CenterOfGravity>().Cog = V(0, -1, 0);
             (dust = O("Dust")).AddComponent<MeshRenderer>();
             dust.AddComponent<DustElement>();
+            var wheel = O("Wheel").AddComponent<AutoRotationWheels>();
+            wheel.Xaxis = wheel.Yaxis = wheel.Zaxis = true;
         });
-        Run(0.6f, 0.05f);
+        Engine.Step(0.05f);
+        Assert.True(GameObject.Find("Wheel").transform.localEulerAngles == V(3, 10, 10));
+        Run(0.55f, 0.05f);
         Assert.Equal("01", On(bl.transform.Cast<Transform>().Select(t => t.gameObject.activeSelf)));
         Assert.Equal(3, Object.FindObjectsOfType(typeof(Transform)).Count(t => t.name == "Spawned(Clone)"));
         Assert.Equal(new[] { 2f, 0.5f }, new[] { h.transform.position.y, rd.transform.position.y });
