@@ -33,6 +33,12 @@ public class SafeDistance : MonoBehaviour
             {
                 CarsIn.RemoveAt(i);
                 i = i - 1;
+                if (CarsIn.Count == 0)
+                {
+                    CancelInvoke("KeepingSafeDistance");
+                    if (!IsInvoking("NotKeepingSafeDistance"))
+                        InvokeRepeating("NotKeepingSafeDistance", 60, 60);
+                }
             }
         }
 
@@ -45,9 +51,6 @@ public class SafeDistance : MonoBehaviour
         else
         {
             FrontOccupite = false;
-            CancelInvoke("KeepingSafeDistance");
-            if (!IsInvoking("NotKeepingSafeDistance"))
-                InvokeRepeating("NotKeepingSafeDistance", 60, 60);
             gameObject.GetComponent<Renderer>().material.color = new Color(0.0f, 1.0f, 0.0f, AlphaColor);
         }
     }
