@@ -16,13 +16,13 @@ public class CarAiRotation : MonoBehaviour {
 		if (Other.tag == "Car") {
 
 			if (ExitTurn) {
-				if (transform.parent.transform.name == "LEFTTURNS") {
-					float LeftRotation = transform.parent.parent.transform.gameObject.transform.eulerAngles.y;
+				if (transform.parent.name == "LEFTTURNS") {
+					float LeftRotation = transform.parent.parent.eulerAngles.y;
 					Other.transform.eulerAngles = new Vector3 (Other.transform.eulerAngles.x, (LeftRotation-180), Other.transform.eulerAngles.z);
 					Other.transform.position = new Vector3 (transform.position.x , Other.transform.position.y, transform.position.z);
 				}
-				if (transform.parent.transform.name == "RIGHTTURN") {
-					Other.transform.eulerAngles = transform.parent.parent.transform.FindChild ("NextPart").gameObject.transform.eulerAngles;
+				if (transform.parent.name == "RIGHTTURN") {
+					Other.transform.eulerAngles = transform.parent.parent.FindChild ("NextPart").eulerAngles;
 					Other.transform.position = new Vector3 (transform.position.x , Other.transform.position.y, transform.position.z);
 				}
 

@@ -12,7 +12,7 @@ public class EndScenarioExitChecker : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        WindowTextShow = GameObject.Find("Canvas").transform.FindChild("OikoExitCheckHighWay").transform.gameObject;
+        WindowTextShow = GameObject.Find("Canvas").transform.FindChild("OikoExitCheckHighWay").gameObject;
         WindowTextShow.SetActive(false);
     }
 

@@ -36,7 +36,7 @@ public class EngineError : MonoBehaviour
         // A TimeToShow of -1 disables the scheduled fault.
         if (this.TimeToShow != -1)
         {
-            base.Invoke("ErrorEngine", (float)this.TimeToShow);
+            base.Invoke("ErrorEngine", this.TimeToShow);
         }
     }
 
@@ -90,14 +90,14 @@ public class EngineError : MonoBehaviour
             {
                 // The choice panel appears only while stopped in EmergencyLane, Neutral or Ereisma
                 // before any choice was made, so it is offered at most once.
-                if ((double)GameObject.FindWithTag("Player").GetComponent<CarManager>().SpeedC == 0.0 && !this.MakeSelection)
+                if (GameObject.FindWithTag("Player").GetComponent<CarManager>().SpeedC == 0f && !this.MakeSelection)
                 {
                     this.UIENDGAME.SetActive(true);
                 }
             }
             // At 60 seconds the game freezes and this component disables itself, so the fatal
             // screen is set once.
-            if ((double)this.Counter >= 60.0)
+            if (this.Counter >= 60f)
             {
                 Time.timeScale = 0f;
                 this.UIENDGAME.SetActive(false);

@@ -30,7 +30,7 @@ public class LanesScript : MonoBehaviour {
     IEnumerator SpawnCar()
     {
         yield return new WaitForSeconds(1);
-        if (!transform.parent.parent.transform.FindChild("STROFI") && !transform.parent.parent.transform.FindChild("Accident"))
+        if (!transform.parent.parent.FindChild("STROFI") && !transform.parent.parent.FindChild("Accident"))
         {
             int SpawnChance = Random.Range(0, 100);
             if (SpawnChance > 45 && !SomethingIn)
@@ -70,10 +70,10 @@ public class LanesScript : MonoBehaviour {
                         if (transform.parent.name == "LeftPart")
                         {
 
-                            float OppoFloat = transform.parent.parent.transform.eulerAngles.y  ;
+                            float OppoFloat = transform.parent.parent.eulerAngles.y  ;
                             if(car)
                             {
-                              car.transform.eulerAngles = new Vector3(transform.parent.parent.transform.eulerAngles.x, OppoFloat  -180, transform.parent.parent.transform.eulerAngles.z);
+                              car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, OppoFloat  -180, transform.parent.parent.eulerAngles.z);
                             car.GetComponent<CarAi>().Opposide = true;
                             }
                            
@@ -82,7 +82,7 @@ public class LanesScript : MonoBehaviour {
                         {
                             if(car)
                             {
-                                 car.transform.eulerAngles = transform.parent.parent.transform.eulerAngles;
+                                 car.transform.eulerAngles = transform.parent.parent.eulerAngles;
                             }
                         }
 
@@ -98,7 +98,7 @@ public class LanesScript : MonoBehaviour {
     IEnumerator SpawnCarfRONT()
     {
         yield return new WaitForSeconds(1);
-        if (!transform.parent.transform.FindChild("STROFI") && !transform.parent.transform.FindChild("Accident"))
+        if (!transform.parent.FindChild("STROFI") && !transform.parent.FindChild("Accident"))
         {
             int SpawnChance = Random.Range(0, 100);
             if (SpawnChance > 70 && !SomethingIn)
@@ -138,10 +138,10 @@ public class LanesScript : MonoBehaviour {
                         if (transform.parent.name == "LeftPart")
                         {
 
-                            float OppoFloat = transform.parent.parent.transform.eulerAngles.y;
+                            float OppoFloat = transform.parent.parent.eulerAngles.y;
                             if (car)
                             {
-                                car.transform.eulerAngles = new Vector3(transform.parent.parent.transform.eulerAngles.x, OppoFloat - 180, transform.parent.parent.transform.eulerAngles.z);
+                                car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, OppoFloat - 180, transform.parent.parent.eulerAngles.z);
                                 car.GetComponent<CarAi>().Opposide = true;
                             }
 
@@ -150,7 +150,7 @@ public class LanesScript : MonoBehaviour {
                         {
                             if (car)
                             {
-                                car.transform.eulerAngles = transform.parent.parent.transform.eulerAngles;
+                                car.transform.eulerAngles = transform.parent.parent.eulerAngles;
                             }
                         }
 

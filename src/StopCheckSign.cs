@@ -33,7 +33,7 @@ public class StopCheckSign : MonoBehaviour {
                 Time.timeScale = 0;
                 GameObject.Find("Canvas").transform.FindChild("CrashAccident").FindChild("Text").GetComponent<Text>().text = "ΔΕΝ ΣΤΑΜΑΤΗΣΑΤΕ ΓΙΑ ΝΑ ΕΛΕΓΞΕΤΕ ΣΤΗΝ ΠΙΝΑΚΙΔΑ STOP.\n ΘΕΣΑΤΕ ΣΕ  ΚΙΝΔΥΝΟ ΠΕΡΑΝ ΤΗΣ ΖΩΗΣ ΣΑΣ, \nΚΑΙ ΤΗ ΖΩΗ ΤΟΥ ΕΠΙΒΑΤΗ ΣΑΣ!\nΤΕΛΟΣ ΠΑΙΧΝΙΔΙΟΥ";
                 GameObject.Find("Canvas").transform.FindChild("CrashAccident").FindChild("Text").GetComponent<Text>().fontSize = 31;
-                GameObject.Find("Canvas").transform.FindChild("CrashAccident").transform.gameObject.SetActive(true);
+                GameObject.Find("Canvas").transform.FindChild("CrashAccident").gameObject.SetActive(true);
                 return;
 
             }

@@ -32,7 +32,7 @@ public class TurnTrigger : MonoBehaviour {
 
 					// Only x and z snap to the sibling CarTurn point, so the car keeps its own
 					// height.
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn").position.z);
 					
 					
 				}
@@ -40,7 +40,7 @@ public class TurnTrigger : MonoBehaviour {
 				{
 				
 					
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn").position.z);
 					
 					
 
@@ -60,7 +60,7 @@ public class TurnTrigger : MonoBehaviour {
 					 
 					// Lane2 uses the parent's CarTurn2 child, so each turn parent needs one marker
 					// per lane.
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn2").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn2").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn2").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn2").position.z);
 					
 
 					
@@ -69,7 +69,7 @@ public class TurnTrigger : MonoBehaviour {
 				{
 					
 					
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn2").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn2").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn2").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn2").position.z);
 					
 
 				}
@@ -83,7 +83,7 @@ public class TurnTrigger : MonoBehaviour {
 				if(transform.parent.name == "LEFTTURNS")
 				{
 
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn3").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn3").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn3").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn3").position.z);
 				
 					
 				}
@@ -91,7 +91,7 @@ public class TurnTrigger : MonoBehaviour {
 				{
 					
 		
-					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn3").transform.position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn3").transform.position.z);
+					other.gameObject.transform.position = new Vector3(transform.parent.FindChild("CarTurn3").position.x,other.gameObject.transform.position.y,transform.parent.FindChild("CarTurn3").position.z);
 										
 					
 				}

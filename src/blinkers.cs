@@ -10,7 +10,7 @@ public class blinkers : MonoBehaviour {
 		Childs = gameObject.GetComponentsInChildren<Transform>();
 		for(int i=0; i<Childs.Length; i++){
 			if(Childs[i].name.Contains("Blinker")){
-				ChildsList.Add(Childs[i].transform);
+				ChildsList.Add(Childs[i]);
 			}
 		}
 

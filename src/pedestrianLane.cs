@@ -170,7 +170,7 @@ public class pedestrianLane : MonoBehaviour
 		
 		for (int i = 0; i < wp.Length; i ++) {
 			for (int j = 0; j < 20; j ++) {
-				Vector3 newPos = cb[i].GetPosition((float)j*0.05f);
+				Vector3 newPos = cb[i].GetPosition(j*0.05f);
 				RaycastHit hit;
 				// hit.distance - 10 is how far the ground lies below the curve point. It is 0 on
 				// level ground and 2 where the ground is 2 units lower. With no hit, the sample is
@@ -202,7 +202,7 @@ public class pedestrianLane : MonoBehaviour
 			}
 			
 			// Sample index for parameter p. For p = 0.37: 7.4 - 0.02 = 7.38, truncated to 7.
-			int h = (int)((float)HumansParameter[i] / 0.05f - HumansParameter[i] % 0.05f);
+			int h = (int)(HumansParameter[i] / 0.05f - HumansParameter[i] % 0.05f);
 			float dist = 0f;
 			if (h < 19) {
 				dist = (heightMap[HumansWay[i], h] + heightMap[HumansWay[i], h+1] * (HumansParameter[i] % 0.05f));
@@ -275,7 +275,7 @@ public class pedestrianLane : MonoBehaviour
 				
 				Vector3 newPos = cb[HumansWay[l]].GetPosition(HumansParameter[l]);
 				
-				int h = (int)((float)HumansParameter[l] / 0.05f - HumansParameter[l] % 0.05f);
+				int h = (int)(HumansParameter[l] / 0.05f - HumansParameter[l] % 0.05f);
 				
 				float height = 0f;
 				float height1 = heightMap[HumansWay[l], h];
@@ -288,14 +288,14 @@ public class pedestrianLane : MonoBehaviour
 				// Blends between neighbouring samples. At index 19 the last sample is reused.
 				height = Mathf.Lerp(height1, height2, (HumansParameter[l] % 0.05f) / 0.05f);
 
-				float lerpRatio = Mathf.Lerp((float)h*0.05f, (float)(h+1)*0.05f, HumansParameter[l] % 0.05f);
+				float lerpRatio = Mathf.Lerp(h*0.05f, (h+1)*0.05f, HumansParameter[l] % 0.05f);
 				
 				Humans[l].position = newPos - (Vector3.up * (height - 0.5f));
 				Humans[l].LookAt(Humans[l].position + newVel);
 			}
 			
 			float newlyStep = 0f;
-			ratio = 1f / (float)lengthLine;
+			ratio = 1f / lengthLine;
 			for (int i = 0; i < wp.Length; i ++) {
 				// With updateLanes set, the curves follow waypoint transforms moved at runtime.
 				if (updateLanes) cb[i] = new CubicBezier(wp[i].startBez.position, wp[i].endBez.position, wp[i].m1.position, wp[i].m2.position);
@@ -303,7 +303,7 @@ public class pedestrianLane : MonoBehaviour
 					lineRen[i].SetVertexCount(lengthLine);
 				for (int j = 0; j < lengthLine; j ++) {
 					// Vertex j sits at j/lengthLine, so the last vertex is at (n-1)/n, not at 1.
-					newlyStep = (float)j * ratio;
+					newlyStep = j * ratio;
 					Vector3 newPos = cb[i].GetPosition(newlyStep);
 					lineRen[i].SetPosition(j,newPos);
 				}

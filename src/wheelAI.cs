@@ -216,7 +216,7 @@ public class wheelAI : MonoBehaviour
 				} else {
 					// With maxSpeed 10, speed 4 and speedTweak 0.5, slowing is 0.3, giving 15
 					// torque. It turns negative above maxSpeed.
-					float slowing = speedTweak * (-GetComponent<Rigidbody>().velocity.magnitude + maxSpeed) / (maxSpeed + 0f);
+					float slowing = speedTweak * (-GetComponent<Rigidbody>().velocity.magnitude + maxSpeed) / maxSpeed;
 					float moveForward = maxTorque * slowing;
 					
 					if (moveForward > maxTorque) moveForward = maxTorque;
