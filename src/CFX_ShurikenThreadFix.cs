@@ -10,11 +10,9 @@ public class CFX_ShurikenThreadFix : MonoBehaviour
         // GetComponentsInChildren includes this object's own system; emission stays off for one
         // frame before every system replays.
         this.systems = base.GetComponentsInChildren<ParticleSystem>();
-        ParticleSystem[] array = this.systems;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < this.systems.Length; i++)
         {
-            ParticleSystem particleSystem = array[i];
-            particleSystem.enableEmission = false;
+            this.systems[i].enableEmission = false;
         }
         base.StartCoroutine("WaitFrame");
     }
@@ -23,12 +21,10 @@ public class CFX_ShurikenThreadFix : MonoBehaviour
     {
         // Waits exactly one frame, then restores emission and plays each system with its children.
         yield return null;
-        ParticleSystem[] array = this.systems;
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < this.systems.Length; i++)
         {
-            ParticleSystem ps = array[i];
-            ps.enableEmission = true;
-            ps.Play(true);
+            this.systems[i].enableEmission = true;
+            this.systems[i].Play(true);
         }
         yield break;
     }

@@ -5,7 +5,6 @@ public class DS_Decals : Decals
 {
 	protected override DecalsMeshRenderer AddDecalsMeshRendererComponentToGameObject(GameObject a_GameObject)
 	{
-		DecalsMeshRenderer meshRenderer = a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
-		return meshRenderer;
+		return a_GameObject.AddComponent<DS_DecalsMeshRenderer>();
 	}
 }

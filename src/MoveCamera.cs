@@ -10,8 +10,6 @@ public class MoveCamera : MonoBehaviour
 		var Horizontal = Input.GetAxis ("Horizontal");
 		var Vertical = Input.GetAxis ("Vertical");
 		var Jump = Input.GetAxis ("Fire1");
-		var forward = transform.forward;
-		forward.y = 0;
 
 		transform.position += Vector3.left * Vertical * speed * Time.deltaTime;
 		transform.position += Vector3.forward * Horizontal * speed * Time.deltaTime;

@@ -113,8 +113,7 @@ public class Playerpoints : MonoBehaviour
         string Final = PointsFinal.text;
 
         PointsFinal.text = Final;
-        string MyPoints = Points.ToString();
-        FinalPOints.text = MyPoints.ToString();
+        FinalPOints.text = Points.ToString();
 
         for (int i = 0; i < PLusTexts.Count; i++)
         {

@@ -32,9 +32,7 @@ public class SpawnCarsCustom : MonoBehaviour {
 	void Update () {
 
 		if(AutoMove){
-			float val;
-			val=StartedDistance+GameObject.FindWithTag("Player").transform.position.z;
-				transform.position=new Vector3(transform.position.x,transform.position.y,val);
+			transform.position=new Vector3(transform.position.x,transform.position.y,StartedDistance+GameObject.FindWithTag("Player").transform.position.z);
 
 
 		}

@@ -51,7 +51,6 @@ public class StopCheckSign : MonoBehaviour {
 	void LateUpdate(){
         if (!GameObject.FindWithTag("Player"))
             return;
-		GameObject Player=GameObject.FindWithTag("Player");
 		float dist=Vector3.Distance(transform.position,GameObject.FindWithTag("Player").transform.position);
 		if (dist < DistanceCheck){
 			PlayerIsNear=true;

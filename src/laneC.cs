@@ -161,14 +161,13 @@ public class laneC : MonoBehaviour
             int[] endInWay = new int[wp.Length];
             if (wp[i].autoMid && !wp[i].straight)
             {
-                int justI = i;
                 int x = 0;
                 bool xbool = false;
 
                 for (int j = 0; j < wp.Length; j++)
                 {
 
-                    if (wp[justI].startNo == wp[j].endNo)
+                    if (wp[i].startNo == wp[j].endNo)
                     {
                         startInWay[x] = j;
                        
@@ -177,13 +176,12 @@ public class laneC : MonoBehaviour
                     }
 
                 }
-                justI = i;
                 int y = 0;
                 bool ybool = false;
                 for (int j = 0; j < wp.Length; j++)
                 {
 
-                    if (wp[justI].endNo == wp[j].startNo)
+                    if (wp[i].endNo == wp[j].startNo)
                     {
                         endInWay[y] = j;
                         
@@ -259,11 +257,7 @@ public class laneC : MonoBehaviour
 
                     t = j * ratio;
 
-                    Vector3 v;
-                    v = cb[i].GetPosition(t);
-
-
-                    lineRen[i].SetPosition(j, v);
+                    lineRen[i].SetPosition(j, cb[i].GetPosition(t));
 
 
 

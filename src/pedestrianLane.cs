@@ -115,18 +115,18 @@ public class pedestrianLane : MonoBehaviour
 			// nxt collects curves whose endNo equals this curve's startNo, and prv those whose
 			// startNo equals its endNo. Only the first match of each is used.
 			if (wp[i].autoMid && !wp[i].straight) {
-				int passInd = i; int j =0; 
+				int j =0; 
 				bool yes1 = false;
 				for (int k = 0; k < wp.Length; k ++) {
-					if (wp[passInd].startNo == wp[k].endNo) {
+					if (wp[i].startNo == wp[k].endNo) {
 						nxt[j] = k; j++; 
 						yes1 = true;
 					}
 				}
-				passInd = i; j=0;
+				j=0;
 				bool yes2 = false;
 				for (int k = 0; k < wp.Length; k ++) {
-					if (wp[passInd].endNo == wp[k].startNo) {
+					if (wp[i].endNo == wp[k].startNo) {
 						prv[j] = k; j++; 
 						yes2 = true;
 					}
@@ -288,7 +288,6 @@ public class pedestrianLane : MonoBehaviour
 				// Blends between neighbouring samples. At index 19 the last sample is reused.
 				height = Mathf.Lerp(height1, height2, (HumansParameter[l] % 0.05f) / 0.05f);
 
-				float lerpRatio = Mathf.Lerp(h*0.05f, (h+1)*0.05f, HumansParameter[l] % 0.05f);
 				
 				Humans[l].position = newPos - (Vector3.up * (height - 0.5f));
 				Humans[l].LookAt(Humans[l].position + newVel);

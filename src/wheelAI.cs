@@ -71,11 +71,10 @@ public class wheelAI : MonoBehaviour
 		// At the curve's end, the car picks a random curve whose startNo matches this endNo. With
 		// none, stop is set and nothing shown clears it.
 		if ((parameter > 1f - stepSize) || parameter > 0.99f) {
-			int passInd = currentWay;
 			int j = 0;
 			bool yes = false;
 			for (int k = 0; k < laneScript.wp.Length; k ++) {
-				if (laneScript.wp[passInd].endNo == laneScript.wp[k].startNo) {
+				if (laneScript.wp[currentWay].endNo == laneScript.wp[k].startNo) {
 					parameter = 0.01f;
 					parameterL = 0f;
 					
@@ -173,10 +172,8 @@ public class wheelAI : MonoBehaviour
 		float gtAngle = Vector3.Angle(-laneVec, transform.forward) * Mathf.Sign(Vector3.Dot(-laneVec, transform.right));
 		float deltaGtAngle = gtAngle - oldAng;
 		float deltaDev = dev - oldDev;
-		Vector3 passVector = transform.right * dev;
 		
-		float aa = dev; 
-		float lockedDeviation = 3.20635f * aa + 0f * aa * aa + 0.388889f * Mathf.Pow(aa, 3);
+		float lockedDeviation = 3.20635f * dev + 0f * dev * dev + 0.388889f * Mathf.Pow(dev, 3);
 
 		// Sum of terms for deviation, heading angle and their rates of change. The result is
 		// clamped to ±20 degrees.
