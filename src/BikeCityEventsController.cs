@@ -7,7 +7,7 @@ public class BikeCityEventsController : MonoBehaviour {
 	public GameObject tRAFFIClIGHT;
 	public float CountDistance;
 	bool animationPlayed;
-	bool pLayerIsStopped;
+	bool playerIsStopped;
 
 	public bool PLayerIsWrongArea;
 	public bool PLayerStoppedIsWrongArea;

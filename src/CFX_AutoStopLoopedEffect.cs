@@ -5,28 +5,28 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 {
     public float effectDuration = 2.5f;
 
-    private float d;
+    private float timeLeft;
 
     private void OnEnable()
     {
         // Every enable restarts the countdown, so reused effects stop again after effectDuration.
-        this.d = this.effectDuration;
+        this.timeLeft = this.effectDuration;
     }
 
     private void Update()
     {
-        if (this.d > 0f)
+        if (this.timeLeft > 0f)
         {
-            this.d -= Time.deltaTime;
-            // d crosses zero once per enable, so Stop runs once; CFX_Demo_Translate is disabled
+            this.timeLeft -= Time.deltaTime;
+            // timeLeft crosses zero once per enable, so Stop runs once; CFX_Demo_Translate is disabled
             // too so motion halts.
-            if (this.d <= 0f)
+            if (this.timeLeft <= 0f)
             {
                 base.GetComponent<ParticleSystem>().Stop(true);
-                CFX_Demo_Translate component = base.gameObject.GetComponent<CFX_Demo_Translate>();
-                if (component != null)
+                CFX_Demo_Translate translate = base.gameObject.GetComponent<CFX_Demo_Translate>();
+                if (translate != null)
                 {
-                    component.enabled = false;
+                    translate.enabled = false;
                 }
             }
         }

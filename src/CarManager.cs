@@ -172,8 +172,8 @@ public class CarManager : MonoBehaviour {
 
 	void LosingFuel(){
 		if (MyDriveTrain && GameObject.Find ("_Events").GetComponent<StartEngine> ().EngineIsOn == true) {
-			float Consumtion = (0.001f + (((speed / 100) * MyDriveTrain.currentConsumption) / 3600));
-			MyTank._currentFuel -= Consumtion * Multi;
+			float FuelUsed = (0.001f + (((speed / 100) * MyDriveTrain.currentConsumption) / 3600));
+			MyTank._currentFuel -= FuelUsed * Multi;
 			if (!FuelBar == false)
 				FuelBar.fillAmount = MyTank._currentFuel / MyTank._tankCapacity;
 		}
@@ -871,9 +871,9 @@ public class CarManager : MonoBehaviour {
 			if (MyDriveTrain.gear != 0) {
 				float V = speed/3.6f;
 
-				float x = Mathf.Pow (V, 2) / (2 * friction * 9.81f);
-				float w = V * 1.5f;
-				float Total = x + w;
+				float BrakingDistance = Mathf.Pow (V, 2) / (2 * friction * 9.81f);
+				float ReactionDistance = V * 1.5f;
+				float Total = BrakingDistance + ReactionDistance;
 
 				SafeAreaObject.transform.localScale = new Vector3 (SafeAreaObject.transform.localScale.x, SafeAreaObject.transform.localScale.y, Total);
 				SafeAreaObject.transform.localPosition = new Vector3 (SafeAreaObject.transform.localPosition.x, SafeAreaObject.transform.localPosition.y, 2 + Total / 2);

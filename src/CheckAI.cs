@@ -54,8 +54,8 @@ public class CheckAI : MonoBehaviour {
 			}
 
 			if (ColliderOther [i] != null) {
-				float Distancer = Vector3.Distance (transform.position, ColliderOther [i].transform.position);
-				if (Distancer > 100) {
+				float distance = Vector3.Distance (transform.position, ColliderOther [i].transform.position);
+				if (distance > 100) {
 					ColliderOther [i] = null;
 					ColliderOther.RemoveAt (i);
 					i--;

@@ -15,7 +15,7 @@ public class DriverRest : MonoBehaviour
     float t;
 
     bool ItweenStart;
-    bool Finishedd;
+    bool Finished;
     public GameObject FinalWindow;
 
     int counterS;
@@ -76,13 +76,13 @@ public class DriverRest : MonoBehaviour
             Black.color = new Color(0, 0, 0, 0);
         }
 
-        if(ImageBar.fillAmount <= 0 && !Finishedd)
+        if(ImageBar.fillAmount <= 0 && !Finished)
         {
             GameObject.Find("_Events").GetComponent<Playerpoints>().RemovePoints(30, "ΥΠΕΡΒΟΛΙΚΗ ΚΟΠΩΣΗ");
             GameObject.Find("_Events").GetComponent<Playerpoints>().EndScenario();
             FinalWindow.SetActive(true);
             Time.timeScale = 0;
-            Finishedd = true;
+            Finished = true;
         }
 	}
 

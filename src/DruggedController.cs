@@ -5,7 +5,7 @@ using DelayedResponsesMode;
 
 public class DruggedController : MonoBehaviour
 {
-    private UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vigniette;
+    private UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette;
 
     public GameType TypeSet;
     float maxBlur;
@@ -18,10 +18,10 @@ public class DruggedController : MonoBehaviour
     }
     private const float MinBlur = 0.1f;
 
-    public void StartDruggedEffect(UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vigniette)
+    public void StartDruggedEffect(UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette)
     {
-        float mIntensity = 0f;
-        this.vigniette = vigniette;
+        float intensity = 0f;
+        this.vignette = vignette;
 
         Configurations.selectedGameType = TypeSet;
 
@@ -50,15 +50,15 @@ public class DruggedController : MonoBehaviour
             case GameType.Drugged:
                 maxBlur = 5f;
                 blurSpeed = 0.5f;
-                mIntensity = 10f;
+                intensity = 10f;
                 Configurations.InputDelay = 3f;
                 break;
             default:
                 break;
         }
 
-        vigniette.blurSpread = maxBlur / 2;
-        vigniette.intensity = mIntensity;
+        vignette.blurSpread = maxBlur / 2;
+        vignette.intensity = intensity;
 
         StartCoroutine(InitiatingDizziness());
     }
@@ -66,8 +66,8 @@ public class DruggedController : MonoBehaviour
     IEnumerator InitiatingDizziness()
     {
 
-        vigniette.blur = 1f;
-        vigniette.blurSpread = MinBlur;
+        vignette.blur = 1f;
+        vignette.blurSpread = MinBlur;
         yield return new WaitForSeconds(5f);
 
         StartCoroutine(FeelingDizzy());
@@ -82,18 +82,18 @@ public class DruggedController : MonoBehaviour
 
             if (decision < 50)
             {
-                vigniette.blurSpread -= blurSpeed;
-                if (vigniette.blurSpread < MinBlur)	//Not allowing the blur to become 0 or negative.
+                vignette.blurSpread -= blurSpeed;
+                if (vignette.blurSpread < MinBlur)	//Not allowing the blur to become 0 or negative.
                 {
-                    vigniette.blurSpread = MinBlur;
+                    vignette.blurSpread = MinBlur;
                 }
             }
             else
             {
-                vigniette.blurSpread += blurSpeed;
-                if (vigniette.blurSpread > maxBlur)
+                vignette.blurSpread += blurSpeed;
+                if (vignette.blurSpread > maxBlur)
                 {
-                    vigniette.blurSpread = maxBlur;
+                    vignette.blurSpread = maxBlur;
                 }
             }
             yield return new WaitForSeconds(0.1f);                

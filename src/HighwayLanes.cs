@@ -15,18 +15,18 @@ public class HighwayLanes : MonoBehaviour
 
     public void SpawnCars()
     {
-        // num is 0 to 99: 0–29 picks Lane1 (30%), 30–79 Lane2 (50%), 80–99 Lane3 (20%); exactly
+        // roll is 0 to 99: 0–29 picks Lane1 (30%), 30–79 Lane2 (50%), 80–99 Lane3 (20%); exactly
         // one lane is asked per call.
-        int num = UnityEngine.Random.Range(0, 100);
-        if (num >= 0 && num < 30)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll >= 0 && roll < 30)
         {
             this.Lane1.SendMessage("SpawnCarCall", SendMessageOptions.DontRequireReceiver);
         }
-        if (num >= 30 && num < 80)
+        if (roll >= 30 && roll < 80)
         {
             this.Lane2.SendMessage("SpawnCarCall", SendMessageOptions.DontRequireReceiver);
         }
-        if (num >= 80 && num < 101)
+        if (roll >= 80 && roll < 101)
         {
             this.Lane3.SendMessage("SpawnCarCall", SendMessageOptions.DontRequireReceiver);
         }

@@ -9,8 +9,8 @@ public class LanesScript : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        int Hole = Random.Range(0, 100);
-        if (Hole < 40)
+        int FrontSpawnChance = Random.Range(0, 100);
+        if (FrontSpawnChance < 40)
         {
             SpawnCarCallfRONT();
         }
@@ -70,10 +70,10 @@ public class LanesScript : MonoBehaviour {
                         if (transform.parent.name == "LeftPart")
                         {
 
-                            float OppoFloat = transform.parent.parent.eulerAngles.y  ;
+                            float RoadAngle = transform.parent.parent.eulerAngles.y  ;
                             if(car)
                             {
-                              car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, OppoFloat  -180, transform.parent.parent.eulerAngles.z);
+                              car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, RoadAngle  -180, transform.parent.parent.eulerAngles.z);
                             car.GetComponent<CarAi>().Opposide = true;
                             }
                            
@@ -138,10 +138,10 @@ public class LanesScript : MonoBehaviour {
                         if (transform.parent.name == "LeftPart")
                         {
 
-                            float OppoFloat = transform.parent.parent.eulerAngles.y;
+                            float RoadAngle = transform.parent.parent.eulerAngles.y;
                             if (car)
                             {
-                                car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, OppoFloat - 180, transform.parent.parent.eulerAngles.z);
+                                car.transform.eulerAngles = new Vector3(transform.parent.parent.eulerAngles.x, RoadAngle - 180, transform.parent.parent.eulerAngles.z);
                                 car.GetComponent<CarAi>().Opposide = true;
                             }
 

@@ -6,7 +6,7 @@ using DelayedResponsesMode;
 public class MicroSleepController : MonoBehaviour
 {
 
-    private UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vigniette;
+    private UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette;
 
    
 
@@ -22,9 +22,9 @@ public class MicroSleepController : MonoBehaviour
 
     }
 
-    public void StartMicroSleep(UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vigniette)
+    public void StartMicroSleep(UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration vignette)
     {
-        this.vigniette = vigniette;
+        this.vignette = vignette;
         
      StartCoroutine(InitiatingDizziness());
     }
@@ -52,8 +52,8 @@ public class MicroSleepController : MonoBehaviour
 
     IEnumerator StartMicroSleep()
     {
-        vigniette.blur = 100000f;
-        vigniette.blurSpread = 0f;
+        vignette.blur = 100000f;
+        vignette.blurSpread = 0f;
 
         while (true)
         {
@@ -66,10 +66,10 @@ public class MicroSleepController : MonoBehaviour
             }
             if (decision < DIVE_TO_SLEEP)
             {
-                vigniette.blurSpread += 0.05f;
+                vignette.blurSpread += 0.05f;
                 yield return new WaitForSeconds(0.1f);
 
-                if (vigniette.blurSpread > DIZZY_BLACKOUT_LIMIT)
+                if (vignette.blurSpread > DIZZY_BLACKOUT_LIMIT)
                 {
                     StartCoroutine(BlackOut());
                     break;
@@ -77,8 +77,8 @@ public class MicroSleepController : MonoBehaviour
             }
             else
             {
-                vigniette.blur = 0f;
-                vigniette.blurSpread = 0;
+                vignette.blur = 0f;
+                vignette.blurSpread = 0;
                 StartCoroutine(FeelingDizzy());
                 break;
             }
@@ -91,8 +91,8 @@ public class MicroSleepController : MonoBehaviour
         Configurations.AllowInput = false;
 
         yield return new WaitForSeconds(1);
-        vigniette.blur = 0f;
-        vigniette.blurSpread = 0;
+        vignette.blur = 0f;
+        vignette.blurSpread = 0;
         blackScreen.SetActive(false);
         Configurations.AllowInput = true;
         StartCoroutine(FeelingDizzy());

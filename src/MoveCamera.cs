@@ -9,10 +9,10 @@ public class MoveCamera : MonoBehaviour
 	{
 		var Horizontal = Input.GetAxis ("Horizontal");
 		var Vertical = Input.GetAxis ("Vertical");
-		var Jump = Input.GetAxis ("Fire1");
+		var Zoom = Input.GetAxis ("Fire1");
 
 		transform.position += Vector3.left * Vertical * speed * Time.deltaTime;
 		transform.position += Vector3.forward * Horizontal * speed * Time.deltaTime;
-		transform.position += Vector3.up * Jump * ZoomSpeed * Time.deltaTime;
+		transform.position += Vector3.up * Zoom * ZoomSpeed * Time.deltaTime;
 	}
 }

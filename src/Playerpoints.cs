@@ -143,15 +143,15 @@ public class Playerpoints : MonoBehaviour
             PlusSum = PlusSum + PLusPointsTexts[i];
         }
 
-        int MinuSSum = 0;
+        int MinusSum = 0;
 
         for (int i = 0; i < MinusPOintsTexts.Count; i++)
         {
-            MinuSSum = MinuSSum + MinusPOintsTexts[i];
+            MinusSum = MinusSum + MinusPOintsTexts[i];
         }
 
         PlusPOints.text = PlusSum.ToString();
-        MinuslPOints.text = MinuSSum.ToString();
+        MinuslPOints.text = MinusSum.ToString();
         FinalScreen.SetActive(true);
         Time.timeScale = 0;
 
@@ -214,35 +214,35 @@ public class Playerpoints : MonoBehaviour
             GameObject.Find("Kooper").GetComponent<CarManager>().Multi += 30f;
         }
     }
-    public void AddPoints(int penalty, string EventText)
+    public void AddPoints(int bonus, string EventText)
     {
         Counter++;
 
-        Points = Points + penalty;
+        Points = Points + bonus;
         AddEvent(EventText);
 
         if (EachEventDescription.Contains(EventText))
         {
-            EachEventPoints[EachEventDescription.IndexOf(EventText)] = EachEventPoints[EachEventDescription.IndexOf(EventText)] + penalty;
+            EachEventPoints[EachEventDescription.IndexOf(EventText)] = EachEventPoints[EachEventDescription.IndexOf(EventText)] + bonus;
         }
         else
         {
-            EachEventPoints.Add(penalty);
+            EachEventPoints.Add(bonus);
             EachEventDescription.Add(EventText);
         }
 
-        GameObject x = Instantiate(EventAuto) as GameObject;
-        x.transform.SetParent(EventHolder.transform, false);
+        GameObject EventItem = Instantiate(EventAuto) as GameObject;
+        EventItem.transform.SetParent(EventHolder.transform, false);
         
-        x.GetComponent<Image>().color = new Color(0, 1, 0, 0.6f);
-        x.transform.GetChild(0).GetComponent<Text>().text = EventText + " +" + penalty.ToString();
-        x.transform.GetChild(1).GetComponent<Text>().text = Counter.ToString() + ". ";
+        EventItem.GetComponent<Image>().color = new Color(0, 1, 0, 0.6f);
+        EventItem.transform.GetChild(0).GetComponent<Text>().text = EventText + " +" + bonus.ToString();
+        EventItem.transform.GetChild(1).GetComponent<Text>().text = Counter.ToString() + ". ";
 
         textpoints.text = Points.ToString();
 
-        PLusTexts.Add(EventText + " +" + penalty.ToString());
+        PLusTexts.Add(EventText + " +" + bonus.ToString());
 
-        PLusPointsTexts.Add(penalty);
+        PLusPointsTexts.Add(bonus);
     }
     public void RemovePoints(int penalty, string EventText)
     {
@@ -261,11 +261,11 @@ public class Playerpoints : MonoBehaviour
             EachEventDescription.Add(EventText);
         }
 
-        GameObject x = Instantiate(EventAuto) as GameObject;
-        x.transform.SetParent(EventHolder.transform, false);
-        x.GetComponent<Image>().color = new Color(1, 0, 0, 0.6f);
-        x.transform.GetChild(0).GetComponent<Text>().text = EventText + " -" + penalty.ToString();
-        x.transform.GetChild(1).GetComponent<Text>().text = Counter.ToString() + ". ";
+        GameObject EventItem = Instantiate(EventAuto) as GameObject;
+        EventItem.transform.SetParent(EventHolder.transform, false);
+        EventItem.GetComponent<Image>().color = new Color(1, 0, 0, 0.6f);
+        EventItem.transform.GetChild(0).GetComponent<Text>().text = EventText + " -" + penalty.ToString();
+        EventItem.transform.GetChild(1).GetComponent<Text>().text = Counter.ToString() + ". ";
 
         textpoints.text = Points.ToString();
 

@@ -160,8 +160,8 @@ public class RoadManager : MonoBehaviour
 
         if (CustomPartsInt.Contains(RoadsId.ToString()))
         {
-            int IDparts = CustomPartsInt.IndexOf(RoadsId.ToString());
-            CurrentRoadPiece = Instantiate(CustomParts[IDparts], roadPosition, roadRotation) as GameObject;
+            int PartIndex = CustomPartsInt.IndexOf(RoadsId.ToString());
+            CurrentRoadPiece = Instantiate(CustomParts[PartIndex], roadPosition, roadRotation) as GameObject;
             roadPosition = CurrentRoadPiece.transform.FindChild("NextPart").position;
             roadRotation = CurrentRoadPiece.transform.FindChild("NextPart").rotation;
         }
@@ -169,9 +169,9 @@ public class RoadManager : MonoBehaviour
         {
             if (StraightsWithoutStop > 5)
             {
-                int cc = UnityEngine.Random.Range(0, 101);
+                int chance = UnityEngine.Random.Range(0, 101);
 
-                if (cc > 90)
+                if (chance > 90)
                 {
                     CurrentRoadPiece = Instantiate(HighWayEmergencyStop, roadPosition, roadRotation) as GameObject;
                     roadPosition = CurrentRoadPiece.transform.FindChild("NextPart").position;
@@ -188,9 +188,9 @@ public class RoadManager : MonoBehaviour
 
             if (StraightsWithoutTolls > 120)
             {
-                int cc = UnityEngine.Random.Range(0, 101);
+                int chance = UnityEngine.Random.Range(0, 101);
 
-                if (cc > 20)
+                if (chance > 20)
                 {
                     CurrentRoadPiece = Instantiate(HighWayTolls, roadPosition, roadRotation) as GameObject;
                     roadPosition = CurrentRoadPiece.transform.FindChild("NextPart").position;
@@ -273,9 +273,9 @@ public class RoadManager : MonoBehaviour
     {
         if (Roads.IndexOf(Road) > 9)
         {
-            int Destroys = (Roads.IndexOf(Road) - 8);
+            int PiecesToDestroy = (Roads.IndexOf(Road) - 8);
 
-            for (int i = 0; i < Destroys; i++)
+            for (int i = 0; i < PiecesToDestroy; i++)
             {
                 Destroy(Roads[0]);
                 Roads.RemoveAt(0);

@@ -64,20 +64,20 @@ public class SafeDistance : MonoBehaviour
             if (RoadManager.MyRoad.SelectedTypeOfRoad == RoadManager.TypeOfRoads.Αυτοκινητοδρομος
                 & RoadManager.MyRoad.SelectedSeminar == RoadManager.MainSeminars.ΑυτοκινητοδρομοςΑμυντικα)
             {
-                int RandomC = UnityEngine.Random.Range(0, 100);
+                int SlowDownChance = UnityEngine.Random.Range(0, 100);
 
-                if (RandomC > 90)
+                if (SlowDownChance > 90)
                 {
-                    int RandomC1 = UnityEngine.Random.Range(0, 100);
-                    if(RandomC1 < 101)
+                    int SlowDownRoll = UnityEngine.Random.Range(0, 100);
+                    if(SlowDownRoll < 101)
                     
                     other.gameObject.SendMessage("SlowDownv");
 
                 }
 
-                int RandomC2 = UnityEngine.Random.Range(0, 100);
+                int ThrowBoxesChance = UnityEngine.Random.Range(0, 100);
 
-                if (RandomC2 < 40)
+                if (ThrowBoxesChance < 40)
                 {
                     other.gameObject.SendMessage("ThrowBoxes", SendMessageOptions.DontRequireReceiver);
                 }

@@ -103,14 +103,14 @@ public class SelectCamera : MonoBehaviour {
     
     }
 
-    public void ChangeCam(int d) {
+    public void ChangeCam(int index) {
 
         for (int i = 0; i < cam.Length; i++)
         {
             cam[i].enabled = false;
         }
-        if (d < cam.Length) {
-            cam[d].enabled = true; 
+        if (index < cam.Length) {
+            cam[index].enabled = true; 
         
         
         }

@@ -161,32 +161,32 @@ public class laneC : MonoBehaviour
             int[] endInWay = new int[wp.Length];
             if (wp[i].autoMid && !wp[i].straight)
             {
-                int x = 0;
-                bool xbool = false;
+                int startCount = 0;
+                bool foundStart = false;
 
                 for (int j = 0; j < wp.Length; j++)
                 {
 
                     if (wp[i].startNo == wp[j].endNo)
                     {
-                        startInWay[x] = j;
+                        startInWay[startCount] = j;
                        
-                        x++;
-                        xbool = true;
+                        startCount++;
+                        foundStart = true;
                     }
 
                 }
-                int y = 0;
-                bool ybool = false;
+                int endCount = 0;
+                bool foundEnd = false;
                 for (int j = 0; j < wp.Length; j++)
                 {
 
                     if (wp[i].endNo == wp[j].startNo)
                     {
-                        endInWay[y] = j;
+                        endInWay[endCount] = j;
                         
-                        y++;
-                        ybool = true;
+                        endCount++;
+                        foundEnd = true;
                     }
 
                 }
@@ -196,7 +196,7 @@ public class laneC : MonoBehaviour
                 for (int t = 0; t < 10; t++)
                 {
    
-                    if (xbool)
+                    if (foundStart)
                     {
                         for (int xt = 0; xt < 2; xt++)
                         {
@@ -214,7 +214,7 @@ public class laneC : MonoBehaviour
 
                         wp[i].m1.position = wp[i].startBez.position + (wp[i].startBez.position - cb[startInWay[0]].GetPosition(tip));
                     }
-                    if (ybool)
+                    if (foundEnd)
                     {
                         for (int yt = 0; yt < 2; yt++)
                         {

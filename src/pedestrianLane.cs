@@ -116,19 +116,19 @@ public class pedestrianLane : MonoBehaviour
 			// startNo equals its endNo. Only the first match of each is used.
 			if (wp[i].autoMid && !wp[i].straight) {
 				int j =0; 
-				bool yes1 = false;
+				bool nxtFound = false;
 				for (int k = 0; k < wp.Length; k ++) {
 					if (wp[i].startNo == wp[k].endNo) {
 						nxt[j] = k; j++; 
-						yes1 = true;
+						nxtFound = true;
 					}
 				}
 				j=0;
-				bool yes2 = false;
+				bool prvFound = false;
 				for (int k = 0; k < wp.Length; k ++) {
 					if (wp[i].endNo == wp[k].startNo) {
 						prv[j] = k; j++; 
-						yes2 = true;
+						prvFound = true;
 					}
 				}
 				
@@ -136,7 +136,7 @@ public class pedestrianLane : MonoBehaviour
 				float ratio2 = 0.1f;
 				
 				for (int l = 0; l < 10; l ++) {
-					if (yes1) {
+					if (nxtFound) {
 						for (int n = 0; n < 2; n ++) {
 							// The speed ratio is clamped to [1, 10] and mapped to 1 - 0.1·r,
 							// giving a parameter in [0, 0.9]. For example, a ratio of 3 gives 0.7.
@@ -150,7 +150,7 @@ public class pedestrianLane : MonoBehaviour
 						wp[i].m1.position = wp[i].startBez.position + (wp[i].startBez.position - cb[nxt[0]].GetPosition(ratio1));		
 					}
 				
-					if (yes2) {
+					if (prvFound) {
 						for (int n = 0; n < 2; n ++) {
 							ratio2 = Mathf.Abs(cb[i].GetVelocity(0.9f).magnitude / cb[prv[0]].GetVelocity(ratio2).magnitude);
 							ratio2 = Mathf.Clamp(ratio2, 0f, 1f);
@@ -191,14 +191,14 @@ public class pedestrianLane : MonoBehaviour
 				HumansWay[i] = Random.Range(0, wp.Length);
 				HumansParameter[i] = Random.value;
 				HumanPos = cb[HumansWay[i]].GetPosition(HumansParameter[i]);
-				bool wasary = false;
+				bool tooClose = false;
 				for (int k = 0; k < i; k ++) {
 					if ((Humans[k].position - HumanPos).magnitude < 4f) {
-						wasary = true;
+						tooClose = true;
 						break;
 					}
 				}
-				if (wasary == false) break;
+				if (tooClose == false) break;
 			}
 			
 			// Sample index for parameter p. For p = 0.37: 7.4 - 0.02 = 7.38, truncated to 7.

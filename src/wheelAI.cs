@@ -72,7 +72,7 @@ public class wheelAI : MonoBehaviour
 		// none, stop is set and nothing shown clears it.
 		if ((parameter > 1f - stepSize) || parameter > 0.99f) {
 			int j = 0;
-			bool yes = false;
+			bool found = false;
 			for (int k = 0; k < laneScript.wp.Length; k ++) {
 				if (laneScript.wp[currentWay].endNo == laneScript.wp[k].startNo) {
 					parameter = 0.01f;
@@ -80,11 +80,11 @@ public class wheelAI : MonoBehaviour
 					
 					newWays[j] = k;
 					j ++;
-					yes = true;
+					found = true;
 				}
 			}
 			
-			if (yes) {
+			if (found) {
 				currentWay = newWays[Random.Range(0,j)];
 				if (laneScript.wp[currentWay].doubleLane) {
 					if (Random.value < 0.5f) {
@@ -122,15 +122,15 @@ public class wheelAI : MonoBehaviour
 		Vector3 cLaneVec = Vector3.zero;
 		
 		if (laneScript.wp[currentWay].doubleLane) {
-			float wLane = laneScript.wp[currentWay].laneWidth;
+			float laneWidth = laneScript.wp[currentWay].laneWidth;
 
 			cLaneVec = Vector3.Cross(laneScript.cb[currentWay].GetVelocity(parameter).normalized, Vector3.up).normalized;
 			// The lane offset ramps to full width over the first 2 seconds of laneTime.
-			cLaneVec *= wLane * Mathf.Clamp01(laneTime * 0.5f);
+			cLaneVec *= laneWidth * Mathf.Clamp01(laneTime * 0.5f);
 			laneTime += Time.deltaTime;
 			
 			if (laneTime > laneChangeTime) 
-				if (!Physics.Raycast(transform.position, (-cLaneVec + transform.forward * 2f) * laneSide, wLane * 1.4f) && !Physics.Raycast(transform.position, (-cLaneVec - transform.forward * 2f) * laneSide, wLane * 1.4f)) {
+				if (!Physics.Raycast(transform.position, (-cLaneVec + transform.forward * 2f) * laneSide, laneWidth * 1.4f) && !Physics.Raycast(transform.position, (-cLaneVec - transform.forward * 2f) * laneSide, laneWidth * 1.4f)) {
 					laneChangeTime = Random.Range(5f,20f);
 					laneTime = 0f;
 					laneSide *= -1;
@@ -190,15 +190,15 @@ public class wheelAI : MonoBehaviour
 		}
 		
 		if (lightProcedure) {
-			float dottyE = Vector3.Dot(stoppingStraight, transform.position - lightPos);
+			float lightDistance = Vector3.Dot(stoppingStraight, transform.position - lightPos);
 			
 			stopTime -= Time.deltaTime;
 
 			// While the red lasts, the car brakes hard within 5 units along the light's forward
 			// axis and only slows beyond that.
-			if (stopTime > 0 && dottyE < 5f) {
+			if (stopTime > 0 && lightDistance < 5f) {
 				stopFactor += maxTorque * 2f;
-			} else if (stopTime > 0 && dottyE >= 5f) {
+			} else if (stopTime > 0 && lightDistance >= 5f) {
 				slowFactor += maxTorque * 2f;
 			} else {
 				lightProcedure = false;
@@ -241,19 +241,19 @@ public class wheelAI : MonoBehaviour
 
 	void OnTriggerStay(Collider other) {
 		// Any trigger touched must have a parent transform.
-		trafficLightControl scriptHandle = other.transform.parent.gameObject.GetComponent<trafficLightControl>();
+		trafficLightControl lightControl = other.transform.parent.gameObject.GetComponent<trafficLightControl>();
 		
-		if (scriptHandle != null) {
-			if (scriptHandle.lightState == 0) {
+		if (lightControl != null) {
+			if (lightControl.lightState == 0) {
 				lightProcedure = true;
-				lightPos = scriptHandle.transform.position;
+				lightPos = lightControl.transform.position;
 				
-				stoppingLine = scriptHandle.transform.right;
-				stoppingStraight = scriptHandle.transform.forward;
+				stoppingLine = lightControl.transform.right;
+				stoppingStraight = lightControl.transform.forward;
 				
 				// State 0 is treated as the stop phase. The car waits the time left until the
 				// light's next switch.
-				stopTime = scriptHandle.nextLightTime - Time.time;
+				stopTime = lightControl.nextLightTime - Time.time;
 			}
 		}
 	}
