@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class CFX_Demo_RandomDir : MonoBehaviour
 {
-    public Vector3 min = new Vector3(0f, 0f, 0f);
+    public Vector3 min = Vector3.zero;
 
     public Vector3 max = new Vector3(0f, 360f, 0f);
 

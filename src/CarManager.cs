@@ -707,7 +707,7 @@ public class CarManager : MonoBehaviour {
 
 			if (FuelBar.fillAmount >= 0.4f) {
 				if (GameObject.Find ("Fuel"))
-				GameObject.Find ("Fuel").GetComponent < Image > ().color = new Color (0f, 1f, 0f);
+				GameObject.Find ("Fuel").GetComponent < Image > ().color = Color.green;
 			}
 
 			if (FuelBar.fillAmount < 0.4f && FuelBar.fillAmount >= 0.2f) {
@@ -717,7 +717,7 @@ public class CarManager : MonoBehaviour {
 
 			if (FuelBar.fillAmount < 0.2f) {
 				if (GameObject.Find ("Fuel"))
-				GameObject.Find ("Fuel").GetComponent < Image > ().color = new Color (1f, 0f, 0f);
+				GameObject.Find ("Fuel").GetComponent < Image > ().color = Color.red;
 			}
 		}
 

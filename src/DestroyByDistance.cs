@@ -49,7 +49,7 @@ public class DestroyByDistance : MonoBehaviour
             PlayerIsIn = true;
         }
 
-        if (GetComponent<Rigidbody>().velocity == new Vector3(0,0,0))
+        if (GetComponent<Rigidbody>().velocity == Vector3.zero)
         {
             TimeToDestroy += 1 * Time.deltaTime;
         }

@@ -24,7 +24,7 @@ public class DriverRest : MonoBehaviour
     void Start()
     {
         ImageBar.fillAmount = 1;
-        Black.color = new Color(0, 0, 0, 0);
+        Black.color = Color.clear;
     }
 
     void changeMotionBlur(float newValue)
@@ -49,7 +49,7 @@ public class DriverRest : MonoBehaviour
         
         if (ImageBar.fillAmount >= 0.5f)
         {
-            ImageBar.GetComponent<Image>().color = new Color(0, 1, 0);//Green
+            ImageBar.GetComponent<Image>().color = Color.green;
         }
         if (ImageBar.fillAmount < 0.5f && ImageBar.fillAmount >= 0.4f)
         {
@@ -57,7 +57,7 @@ public class DriverRest : MonoBehaviour
         }
         if(ImageBar.fillAmount < 0.4f)
         {
-            ImageBar.GetComponent<Image>().color = new Color(1, 0, 0);//Red
+            ImageBar.GetComponent<Image>().color = Color.red;
         }
 
         if (ImageBar.fillAmount < 0.2f)
@@ -73,7 +73,7 @@ public class DriverRest : MonoBehaviour
             vig.intensity = 0;
             iTween.Stop(this.gameObject);
             ItweenStart = false;
-            Black.color = new Color(0, 0, 0, 0);
+            Black.color = Color.clear;
         }
 
         if(ImageBar.fillAmount <= 0 && !Finished)

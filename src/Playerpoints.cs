@@ -120,7 +120,7 @@ public class Playerpoints : MonoBehaviour
 
             GameObject MyText = Instantiate(FinalTextPrefab) as GameObject;
             MyText.transform.SetParent(CorrectHolder.transform);
-            MyText.transform.localScale = new Vector3(1, 1, 1);
+            MyText.transform.localScale = Vector3.one;
             MyText.GetComponent<Image>().color = new Color(0, 1, 0, 0.6f);
             MyText.transform.GetChild(0).GetComponent<Text>().text = PLusTexts[i];
         }
@@ -130,7 +130,7 @@ public class Playerpoints : MonoBehaviour
 
             GameObject MyText = Instantiate(FinalTextPrefab) as GameObject;
             MyText.transform.SetParent(WrongHolder.transform);
-            MyText.transform.localScale = new Vector3(1, 1, 1);
+            MyText.transform.localScale = Vector3.one;
             MyText.GetComponent<Image>().color = new Color(1, 0, 0, 0.6f);
             MyText.transform.GetChild(0).GetComponent<Text>().text = MinusTexts[i];
             MyText.transform.GetChild(0).GetComponent<Text>().color = Color.white;

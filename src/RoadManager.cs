@@ -31,7 +31,7 @@ public class RoadManager : MonoBehaviour
 
     public List<GameObject> Roads = new List<GameObject>();
     // the next position of our road piece
-    private Vector3 roadPosition = new Vector3(0, 0, 0);
+    private Vector3 roadPosition = Vector3.zero;
     // the next rotation of our road piece
     private Quaternion roadRotation = Quaternion.identity;
 
@@ -138,7 +138,7 @@ public class RoadManager : MonoBehaviour
 
         if(SelectedTypeOfRoad == TypeOfRoads.Αυτοκινητοδρομος)
         {
-            CurrentRoadPiece = Instantiate(StraightHighway, new Vector3(0,0,0), HighwayEntrance.transform.rotation) as GameObject;
+            CurrentRoadPiece = Instantiate(StraightHighway, Vector3.zero, HighwayEntrance.transform.rotation) as GameObject;
             roadPosition = CurrentRoadPiece.transform.FindChild("NextPart").position;
             roadRotation = CurrentRoadPiece.transform.FindChild("NextPart").rotation;
             Roads.Add(CurrentRoadPiece);

@@ -84,6 +84,6 @@ public class StopCheckSign : MonoBehaviour {
 		Gizmos.color = new Color (0, 1, 1, 0.5f);
 		Gizmos.DrawSphere (transform.position,DistanceCheck);
 		Gizmos.color = new Color (1, 0, 0, 0.7f);
-		Gizmos.DrawCube (transform.position , new Vector3 (1, 1, 1));
+		Gizmos.DrawCube (transform.position , Vector3.one);
 	}
 }
